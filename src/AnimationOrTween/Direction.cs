@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace AnimationOrTween
+{
+	public enum Direction { Reverse = -1, Toggle = 0, Forward = 1, }
+}

@@ -1,0 +1,61 @@
+using UnityEngine;
+
+/// <summary>
+/// Mouse-driven rotation of this transform; axes picks both axes, yaw only, or pitch only.
+/// </summary>
+[AddComponentMenu("Camera-Control/Mouse Look")]
+public class MouseLook : MonoBehaviour
+{
+	public enum RotationAxes
+	{
+		MouseXAndY = 0,
+		MouseX = 1,
+		MouseY = 2
+	}
+	
+	public RotationAxes axes = RotationAxes.MouseXAndY;
+	public float sensitivityX = 15F;
+	public float sensitivityY = 15F;
+
+	public float minimumX = -360F;
+	public float maximumX = 360F;
+
+	public float minimumY = -60F;
+	public float maximumY = 60F;
+
+	float rotationY = 0F;
+
+	void Update ()	{
+		if (axes == RotationAxes.MouseXAndY){
+			float rotationX = transform.localEulerAngles.y + Input.GetAxis("Mouse X") * sensitivityX;
+
+			// Pitch is accumulated and clamped here rather than read back from localEulerAngles,
+			// which would report -10 as 350 and defeat the clamp.
+			rotationY += Input.GetAxis("Mouse Y") * sensitivityY;
+			rotationY = Mathf.Clamp (rotationY, minimumY, maximumY);
+
+			// Negated so moving the mouse up tilts the view up, since a positive X rotation tips
+			// the forward axis down.
+			transform.localEulerAngles = new Vector3(-rotationY, rotationX, 0);
+		}
+		else if (axes == RotationAxes.MouseX){
+			transform.Rotate(0, Input.GetAxis("Mouse X") * sensitivityX, 0);
+		}
+		else{
+			rotationY += Input.GetAxis("Mouse Y") * sensitivityY;
+			rotationY = Mathf.Clamp (rotationY, minimumY, maximumY);
+			
+			transform.localEulerAngles = new Vector3(-rotationY, transform.localEulerAngles.y, 0);
+		}
+	}
+	
+	void Start ()
+	{	
+		// Make the rigid body not change rotation
+		if (rigidbody)
+		{
+			// Stops physics from rotating the body while this script sets the rotation directly.
+			rigidbody.freezeRotation = true;
+		}
+	}
+}

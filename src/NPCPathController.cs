@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class NPCPathController : MonoBehaviour {
+	
+	// Use this for initialization
+	private void Start () {
+	}
+	
+	// Update is called once per frame
+	private void Update () {
+	}
+}
