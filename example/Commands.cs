@@ -1,0 +1,137 @@
+using System;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// The player's typed commands: the device and the screen, nothing more. Each command but wait,
+/// show and quit acts and then plays one frame.
+/// </summary>
+public static class Commands
+{
+	/// <summary>Plays from Splash through Loading until GameScene has settled, telling each step.</summary>
+	public static void Boot(TextWriter output)
+	{
+		string scene = null, progress = null;
+		for (int frame = 0; frame < 600 && !Host.QuitRequested; frame++)
+		{
+			if (scene != Application.loadedLevelName)
+			{
+				scene = Application.loadedLevelName;
+				output.WriteLine("scene: " + scene);
+			}
+			LoadingScene loading = UnityEngine.Object.FindObjectOfType<LoadingScene>();
+			if (loading != null && loading.completion.text != progress)
+			{
+				progress = loading.completion.text;
+				output.WriteLine("loading:" + progress);
+			}
+			if (scene == "GameScene")
+				break;
+			Host.Frame();
+		}
+		Host.Run(2);
+	}
+
+	/// <summary>Runs one command line; false when the player quits.</summary>
+	public static bool Run(string line, TextWriter output)
+	{
+		string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0)
+			return true;
+		try
+		{
+			switch (words[0])
+			{
+				case "quit":
+					return false;
+				case "wait":
+					Host.Run(Number(words[1]));
+					return true;
+				case "show":
+					Show(words.Length > 1 ? words[1] : null, output);
+					return true;
+				case "send":
+					GameObject target = GameObject.Find(words[1]);
+					if (target == null)
+					{
+						output.WriteLine("no active object named " + words[1]);
+						return true;
+					}
+					if (words.Length > 3)
+						target.SendMessage(words[2], Argument(string.Join(" ", words, 3, words.Length - 3)));
+					else
+						target.SendMessage(words[2]);
+					break;
+				case "press":
+					Host.PressKey(Input.KeyFromName(words[1]));
+					break;
+				case "hold":
+				case "release":
+					Host.SetKey(Input.KeyFromName(words[1]), words[0] == "hold");
+					break;
+				case "axis":
+					Host.SetAxis(words[1], Number(words[2]));
+					break;
+				case "mouse":
+					Host.SetMouse(new Vector2(Number(words[1]), Number(words[2])), words[3] == "down" ? true : words[3] == "up" ? (bool?)false : null);
+					break;
+				case "tilt":
+					Host.SetAcceleration(new Vector3(Number(words[1]), Number(words[2]), Number(words[3])));
+					break;
+				case "gui":
+					Host.PressGUIButton(line.Trim().Substring(4).Trim());
+					break;
+				default:
+					output.WriteLine("unknown command: " + words[0]);
+					return true;
+			}
+		}
+		catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
+		{
+			output.WriteLine("cannot read: " + line.Trim());
+			return true;
+		}
+		Host.Frame();
+		return true;
+	}
+
+	static float Number(string word) { return float.Parse(word, CultureInfo.InvariantCulture); }
+
+	static object Argument(string word)
+	{
+		bool flag;
+		int whole;
+		float number;
+		if (bool.TryParse(word, out flag))
+			return flag;
+		if (int.TryParse(word, NumberStyles.Integer, CultureInfo.InvariantCulture, out whole))
+			return whole;
+		if (float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+			return number;
+		return word;
+	}
+
+	/// <summary>What the screen shows: labels and sprites under the object (or everywhere), and where the object is.</summary>
+	public static void Show(string name, TextWriter output)
+	{
+		GameObject root = name != null ? GameObject.Find(name) : null;
+		if (name != null && root == null)
+		{
+			output.WriteLine("no active object named " + name);
+			return;
+		}
+		if (root != null)
+			output.WriteLine(root.name + " position " + root.transform.position + " rotation " + root.transform.eulerAngles);
+		else
+			output.WriteLine("scene " + Application.loadedLevelName);
+		Component[] shown = root != null ? root.GetComponentsInChildren<MonoBehaviour>() : UnityEngine.Object.FindObjectsOfType<MonoBehaviour>();
+		foreach (Component c in shown)
+		{
+			if (c is UILabel && ((UILabel)c).enabled)
+				output.WriteLine("  label " + c.name + ": " + ((UILabel)c).text);
+			else if (c is UISprite)
+				output.WriteLine("  sprite " + c.name + ": " + ((UISprite)c).spriteName + (((UISprite)c).enabled ? "" : " (hidden)"));
+		}
+	}
+}
