@@ -67,7 +67,32 @@ public class CameraAnimator : MonoBehaviour {
 		return null;
 	}
 	
+	/// <summary>
+	/// Hangs the sequence's pivots on animationRoot, keeping their offsets, and points them and the
+	/// camera at it, so the sequence plays around that object.
+	/// </summary>
 	public void SetRoot(GameObject animationRoot, string sequenceName)
 	{
+		Sequence sequence = GetSequence(sequenceName);
+		if(sequence == null || animationRoot == null)
+		{
+			return;
+		}
+		sequence.root = animationRoot;
+		foreach(CameraPivot cameraPivot in sequence.listOfCameraPivots)
+		{
+			// Rotating pivots turn their own object; the others hang under their pivot's parent.
+			Transform holder = cameraPivot.pivotRotateGameObject != null ? cameraPivot.pivotRotateGameObject.transform : cameraPivot.pivot.parent;
+			Vector3 localPosition = holder.localPosition;
+			holder.parent = animationRoot.transform;
+			holder.localPosition = localPosition;
+			holder.localRotation = Quaternion.identity;
+			cameraPivot.targetLookAt = animationRoot.transform;
+		}
+		SmoothLookAt smoothLookAt = cameraToAnimate.GetComponent<SmoothLookAt>();
+		if(smoothLookAt != null && smoothLookAt.enabled)
+		{
+			smoothLookAt.target = animationRoot.transform;
+		}
 	}
 }

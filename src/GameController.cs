@@ -461,7 +461,7 @@ public class GameController : MonoBehaviour
 			lableAircraftName.text = missionCreator.GetAircraftName(terminalAircraft.aircraft.name);
 
 			///COLOCANDO A CAMERA APONTANDO PARA A AERONAVE 
-			CameraAnimator.instance.SetRoot(terminalAircraft.aircraft, prefabName);
+			CameraAnimator.instance.SetRoot(terminalAircraft.aircraft, "Aircraft");
 
 			cameraAnimationPlayer.StartCameraAnimation("Aircraft");
 

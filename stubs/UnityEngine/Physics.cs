@@ -121,6 +121,7 @@ namespace UnityEngine
 		public const int IgnoreRaycastLayer = 1 << 2;
 		public const int AllLayers = ~0;
 		const float Skin = 0.01f;
+		const float Friction = 5;
 
 		static readonly HashSet<KeyValuePair<Collider, Collider>> contacts = new HashSet<KeyValuePair<Collider, Collider>>();
 		static readonly HashSet<KeyValuePair<Collider, Collider>> triggers = new HashSet<KeyValuePair<Collider, Collider>>();
@@ -172,18 +173,21 @@ namespace UnityEngine
 								overlapping.Add(pair);
 							continue;
 						}
-						Vector3 push;
-						if (!Penetration(mine.bounds, other.bounds, out push))
+						Vector3 n;
+						float depth;
+						if (!Penetration(mine.bounds, other.bounds, out n, out depth))
 							continue;
 						touching.Add(pair);
 						Vector3 relative = body.velocity - (other.attachedRigidbody != null ? other.attachedRigidbody.velocity : Vector3.zero);
 						if (!body.isKinematic)
 						{
-							body.transform.position += push;
-							Vector3 n = push.normalized;
+							body.transform.position += n * depth;
 							float into = Vector3.Dot(body.velocity, n);
 							if (into < 0)
 								body.velocity -= n * into;
+							// Friction slows the sliding along the surface.
+							Vector3 sliding = body.velocity - n * Vector3.Dot(body.velocity, n);
+							body.velocity -= sliding * Math.Min(1, Friction * dt);
 						}
 						if (!contacts.Contains(pair))
 						{
@@ -211,30 +215,26 @@ namespace UnityEngine
 				}
 		}
 
-		/// <summary>Whether the boxes touch (within a small skin), and the shortest move that takes a out of b.</summary>
-		static bool Penetration(Bounds a, Bounds b, out Vector3 push)
+		/// <summary>Whether the boxes touch (within a small skin); the normal out of b, and how far a must move along it.</summary>
+		static bool Penetration(Bounds a, Bounds b, out Vector3 normal, out float depth)
 		{
-			push = Vector3.zero;
+			normal = Vector3.up;
+			depth = float.MaxValue;
 			Vector3 amin = a.min, amax = a.max, bmin = b.min, bmax = b.max;
-			float best = float.MaxValue;
-			bool resting = false;
 			for (int axis = 0; axis < 3; axis++)
 			{
 				float up = bmax[axis] - amin[axis], down = amax[axis] - bmin[axis];
 				if (up < -Skin || down < -Skin)
 					return false;
-				// Within the skin on one axis the boxes touch without overlapping: the contact stays, nothing moves.
-				resting |= up <= 0 || down <= 0;
-				float move = up < down ? up : -down;
-				if (Math.Abs(move) < best)
+				if (Math.Min(up, down) < depth)
 				{
-					best = Math.Abs(move);
-					push = Vector3.zero;
-					push[axis] = move;
+					depth = Math.Min(up, down);
+					normal = Vector3.zero;
+					normal[axis] = up < down ? 1 : -1;
 				}
 			}
-			if (resting)
-				push = Vector3.zero;
+			// Within the skin the boxes touch without overlapping: the contact stays, nothing moves.
+			depth = Math.Max(depth, 0);
 			return true;
 		}
 
