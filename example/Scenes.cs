@@ -112,7 +112,7 @@ public static class Scenes
 	{
 		GameObject world = Obj("World");
 		Box(Obj("Ground", world), new Vector3(0, -5, 0), new Vector3(20000, 10, 20000));
-		Box(Obj("Water", world, new Vector3(100, 0, 0)), new Vector3(0, 0.15f, 0), new Vector3(120, 0.3f, 400));
+		Box(Obj("Water", world, new Vector3(80, 0, 0)), new Vector3(0, 0.15f, 0), new Vector3(120, 0.3f, 400));
 		GameObject[] helipads = new GameObject[Helipads.Length];
 		for (int i = 0; i < Helipads.Length; i++)
 		{
@@ -172,6 +172,10 @@ public static class Scenes
 		game.lableAircraftName = Label("LabelAircraftName", menu);
 		game.labelWeaponIncluded = Label("LabelWeaponIncluded", menu, "Weapon included").gameObject;
 		game.nguiHUD = Host.Asset(Hud);
+		DeviceBackButton back = Add<DeviceBackButton>(Obj("DeviceBackButton"));
+		back.action = DeviceBackButton.Action.custom;
+		back.targetObject = controllerObject;
+		back.functionTarget = "OnBackButtonPressed";
 
 		MissionCreator missions = Add<MissionCreator>(Obj("MissionCreator"));
 		missions.helicopteros = new GameObject[Aircraft.Length];

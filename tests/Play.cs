@@ -90,7 +90,7 @@ public static class Play
 	public static void FlyToEndPadAndLand()
 	{
 		Do("hold 3", "wait 1.5", "axis Pitch 0.5", "wait 0.3", "axis Pitch 0.001", "wait 8",
-			"axis Pitch -0.5", "wait 0.3", "axis Pitch -0.001", "release 3", "hold 1", "wait 4");
+			"axis Pitch -0.5", "wait 0.3", "axis Pitch -0.001", "release 3", "hold 1", "wait 6");
 	}
 
 	/// <summary>The game's statics back to their loaded values, as in a new process; collections start empty again.</summary>

@@ -422,7 +422,15 @@ namespace UnityEngine
 			else
 				request = Task.Run(async () => await client.GetByteArrayAsync(url));
 		}
-		public bool isDone { get { return request.IsCompleted; } }
+		/// <summary>Waits for the answer (the client gives up after its timeout), so a download takes one frame of play.</summary>
+		public bool isDone
+		{
+			get
+			{
+				((IAsyncResult)request).AsyncWaitHandle.WaitOne();
+				return true;
+			}
+		}
 		public float progress { get { return isDone ? 1 : 0; } }
 		public string error
 		{
