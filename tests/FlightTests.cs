@@ -24,6 +24,7 @@ public class FlightTests
 		Play.Do("hold 5", "wait 3");
 		Assert.True(heli.transform.position.y > 10);
 		Assert.True(int.Parse(Play.Obj("LabelAltitude").GetComponent<UILabel>().text) > 10);
+		Assert.NotEqual(0, Play.Obj("AltimeterNeedle1").transform.localEulerAngles.z);
 		Assert.Equal(0.5f, Play.Find<ThrottleController>().slider.value);
 
 		Play.Do("axis Pitch 0.5", "axis yaw 0.5", "wait 0.5", "axis Pitch 0.001", "axis yaw 0.001", "wait 1");
