@@ -44,6 +44,7 @@ public class CustomAircraftController : MonoBehaviour {
 
 	void Start () {
 		LoadAircraftListFromResources();
+		LoadTextfileInfoFromResources();
 	}
 
 	private void StartCoroutineLoadTextfileInfoFromStreamingAssets(){
