@@ -91,27 +91,26 @@ public class NPCPathFollow : MonoBehaviour {
 		if (pathType == PathType.pingPong){
 			if (reverse){
 				wayPointIndex -= indexStep;
-				// Index 0 is never visited again; the path turns at 1.
-				if (wayPointIndex <= 0){
+				// Turns at either end: index -1 goes on to 1 and, with five waypoints, 5 back to 3.
+				if (wayPointIndex < 0 || wayPointIndex >= npcPath.arrayOfWayPoint.Count){
 					indexStep = -indexStep;
-					wayPointIndex = 1;
+					wayPointIndex = wayPointIndex < 0 ? 1 : npcPath.arrayOfWayPoint.Count - 2;
 					EndPath();
 				}
 			}else{
 				wayPointIndex += indexStep;
-				// With five waypoints the turn goes from index 5 back to 3.
-				if (wayPointIndex >= npcPath.arrayOfWayPoint.Count){
+				// Turns at either end: with five waypoints index 5 goes back to 3, and -1 on to 1.
+				if (wayPointIndex < 0 || wayPointIndex >= npcPath.arrayOfWayPoint.Count){
 					indexStep = -indexStep;
-					wayPointIndex = npcPath.arrayOfWayPoint.Count - 2;
+					wayPointIndex = wayPointIndex < 0 ? 1 : npcPath.arrayOfWayPoint.Count - 2;
 					EndPath();
 				}
 			}
 		}else if (pathType == PathType.oneWay){
 			if (reverse){
 				wayPointIndex --;
-				// Reaching index 0 finishes the path, so waypoint 0 is never approached in
-				// reverse.
-				if (wayPointIndex <= 0){
+				// Leaving index 0 finishes the path.
+				if (wayPointIndex < 0){
 					pathFinished = true;
 					pathStarted = false;
 					EndPath();
@@ -127,8 +126,8 @@ public class NPCPathFollow : MonoBehaviour {
 		}else if (pathType == PathType.loop){
 			if (reverse){
 				wayPointIndex --;
-				// Index 0 is skipped on a reverse loop, which wraps straight to the last waypoint.
-				if (wayPointIndex <= 0){
+				// Leaving index 0 wraps to the last waypoint.
+				if (wayPointIndex < 0){
 					wayPointIndex = npcPath.arrayOfWayPoint.Count - 1;
 					EndPath();
 				}
