@@ -107,7 +107,7 @@ public class SceneryTests
 		Play.Boot();
 		SetPointHeight points = Add<SetPointHeight>("Points");
 		points.groundOffset = 2;
-		Transform snapped = Scenes.Obj("Point", points.gameObject, new Vector3(30, 40, 30)).transform;
+		Transform snapped = Scenes.Obj("Point", points.gameObject, new Vector3(-30, 40, 30)).transform;
 		Transform overNothing = Scenes.Obj("Point", points.gameObject, new Vector3(15000, 40, 0)).transform;
 
 		PathMoveController traffic = Add<PathMoveController>("Traffic", new Vector3(200, 0, 200));
@@ -129,7 +129,7 @@ public class SceneryTests
 		single.turningSpeed = 12;
 		Host.Frame();
 
-		Assert.Equal(new Vector3(30, 2, 30), snapped.position);
+		Assert.Equal(new Vector3(-30, 2, 30), snapped.position);
 		Assert.Equal(new Vector3(15000, 40, 0), overNothing.position);
 		Transform[] trafficPoints = Array.ConvertAll(traffic.GetComponentsInChildren<PathPoint>(), p => p.transform);
 		Assert.All(trafficPoints, p => Assert.Equal(0.5f, p.position.y, 3));
