@@ -36,14 +36,17 @@ public static class Play
 			}
 	}
 
-	/// <summary>A fresh player start: no saved settings, the game's statics as loaded, the scenes registered.</summary>
-	public static void Start(bool android = false)
+	/// <summary>A fresh player start: no saved settings (keepPrefs: the next start of the same device), the game's statics as loaded, the scenes registered.</summary>
+	public static void Start(bool android = false, bool keepPrefs = false)
 	{
 		ResetStatics();
 		Host.Reset();
 		Host.EchoLog = false;
-		PlayerPrefs.path = null;
-		PlayerPrefs.Reload();
+		if (!keepPrefs)
+		{
+			PlayerPrefs.path = null;
+			PlayerPrefs.Reload();
+		}
 		Log.Clear();
 		if (android)
 			Host.platform = RuntimePlatform.Android;
@@ -52,9 +55,9 @@ public static class Play
 	}
 
 	/// <summary>Starts and plays until GameScene has settled.</summary>
-	public static void Boot(bool android = false)
+	public static void Boot(bool android = false, bool keepPrefs = false)
 	{
-		Start(android);
+		Start(android, keepPrefs);
 		Output = new StringWriter();
 		Commands.Boot(Output);
 	}
