@@ -81,7 +81,7 @@ public class InAppManager : MonoBehaviour {
         {
             OfferController.ShowOffer(OfferController.OfferType.tg916);
         }
-        else if ((promoIndex % 8 == 6) && !OwnProduct(OfferController.OfferType.remove_ads.ToString()))
+        else if ((promoIndex % 8 == 6) && PelroVex.ShouldShowAds())
         {
             OfferController.ShowOffer(OfferController.OfferType.remove_ads);
         }
@@ -122,7 +122,7 @@ public class InAppManager : MonoBehaviour {
             {
                 OfferController.ShowOffer(OfferController.OfferType.tg916);
             }
-            else if ((promoIndex % 8 == 6) && !OwnProduct(OfferController.OfferType.remove_ads.ToString()))
+            else if ((promoIndex % 8 == 6) && PelroVex.ShouldShowAds())
             {
                 OfferController.ShowOffer(OfferController.OfferType.remove_ads);
             }
