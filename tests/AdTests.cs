@@ -1,25 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
 /// <summary>Helpers of the ad tests.</summary>
 public static class Ads
 {
-	/// <summary>Boots, then runs frames in real time until PelroVex's download has failed and its networks are set up.</summary>
-	public static void Boot()
-	{
-		Play.Boot();
-		for (int i = 0; i < 1500 && !PelroVex.mediationReady; i++)
-		{
-			Thread.Sleep(10);
-			Host.Frame();
-		}
-		Play.Do("wait 0.2");
-	}
-
 	/// <summary>How many lines logged since the mark contain the text.</summary>
 	public static int Count(int mark, string text) { return Play.Log.Skip(mark).Count(l => l.Contains(text)); }
 
@@ -42,7 +29,7 @@ public class AdTests
 	[Fact]
 	public void Mediation_takes_the_bundled_table_sets_up_every_network_and_shows_a_menu_banner_every_minute()
 	{
-		Ads.Boot();
+		Play.Boot();
 
 		Assert.True(PelroVex.mediationReady);
 		Assert.Equal(Resources.Load<TextAsset>("ANDROID_DEFAULT_MEDIATION").text, PlayerPrefs.GetString("AD_CONFIG"));
@@ -68,7 +55,7 @@ public class AdTests
 	[Fact]
 	public void Returning_to_the_menu_after_a_flight_shows_an_interstitial_that_pauses_the_game_at_most_once_in_ten_seconds()
 	{
-		Ads.Boot();
+		Play.Boot();
 		Play.Do("wait 6");
 		Play.FlyNow();
 		UnityEngine.Random.InitState(1); // picks a network whose show pauses (AppLovin's does not)
@@ -91,7 +78,7 @@ public class AdTests
 	[Fact]
 	public void A_banner_network_is_chosen_by_the_weight_of_its_range_and_one_that_failed_to_load_only_after_its_retry()
 	{
-		Ads.Boot();
+		Play.Boot();
 		UnityEngine.Random.InitState(1);
 		int mark = Play.Log.Count;
 		for (int i = 0; i < 400; i++)
@@ -116,7 +103,7 @@ public class AdTests
 	[Fact]
 	public void The_ad_test_panel_shows_each_networks_ads_and_each_wrapper_pauses_resumes_and_rewards_as_its_sdk_reports()
 	{
-		Ads.Boot();
+		Play.Boot();
 		Scenes.Obj("AdsTestGUI").AddComponent<TGAdsTestGUI>();
 		foreach (string ad in new[] { "[UNITYADS] - INTERSTITIAL", "[CHARTBOOST] - INTERSTITIAL", "[ADCOLONY] - INTERSTITIAL", "[HEYZAP] - INTERSTITIAL", "[HEYZAP] - VIDEO",
 			"[ADMOB] - INTERSTITIAL", "[MOPUB] - INTERSTITIAL", "[UNITYADS] - REWARDED", "[CHARTBOOST] - REWARDED", "[ADCOLONY] - REWARDED", "[HEYZAP] - REWARDED" })
@@ -148,7 +135,7 @@ public class AdTests
 	[Fact]
 	public void A_refused_or_early_closed_reward_gives_nothing_and_failed_loads_are_retried_a_minute_later()
 	{
-		Ads.Boot();
+		Play.Boot();
 		float fuel = Play.Fuel;
 		Play.Do("send TGAppLovinListener onAppLovinEventReceived REWARDREJECTED", "send TGAppLovinListener onAppLovinEventReceived LOADFAILED",
 			"send TGMoPubListener onInterstitialFailedEvent");
@@ -167,7 +154,7 @@ public class AdTests
 	[Fact]
 	public void After_the_remove_ads_purchase_banners_are_hidden_no_ad_shows_and_the_next_start_leaves_its_button_off_the_bar()
 	{
-		Ads.Boot();
+		Play.Boot();
 		Assert.NotNull(Play.Obj("removeads_button"));
 		int mark = Play.Log.Count;
 		Unibiller.CompletePurchaseForTest("com.example.helisim.removeads");
@@ -200,7 +187,7 @@ public class AdTests
 		try
 		{
 			Resources.RootFolder = copy;
-			Ads.Boot();
+			Play.Boot();
 		}
 		finally
 		{

@@ -14,7 +14,7 @@ public class OfferTests
 	[Fact]
 	public void More_gas_opens_the_refuel_offer_whose_buttons_buy_unpaid_watch_a_rewarded_ad_for_one_fuel_or_close()
 	{
-		Ads.Boot();
+		Play.Boot();
 		float fuel = Play.Fuel;
 		Play.Do("send ButtonMoreGas OnClick");
 		Assert.Equal("refuel", Offer());
@@ -42,7 +42,7 @@ public class OfferTests
 	[Fact]
 	public void Sales_rotate_through_the_offers_and_skip_products_already_owned()
 	{
-		Ads.Boot();
+		Play.Boot();
 		string[] offers = { "all_products", "apache", "bell206", "bell407", "dolphin", "tg916", "remove_ads", "refuel" };
 		for (int i = 0; i < offers.Length; i++)
 		{
