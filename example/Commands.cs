@@ -71,7 +71,7 @@ public static class Commands
 					Host.SetKey(Input.KeyFromName(words[1]), words[0] == "hold");
 					break;
 				case "axis":
-					Host.SetAxis(words[1], Number(words[2]));
+					Host.SetAxis(string.Join(" ", words, 1, words.Length - 2), Number(words[words.Length - 1]));
 					break;
 				case "mouse":
 					Host.SetMouse(new Vector2(Number(words[1]), Number(words[2])), words[3] == "down" ? true : words[3] == "up" ? (bool?)false : null);

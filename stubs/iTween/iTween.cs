@@ -1,6 +1,7 @@
 // A small working replacement of iTween, written for this project from the calls the game makes:
 // MoveTo adds an iTween component to the object that moves it in a straight line over "time"
-// seconds of Time.deltaTime and then removes itself. A new MoveTo replaces a running one.
+// seconds of Time.deltaTime and then removes itself. A new tween replaces the running ones when it
+// starts, on the frame after MoveTo, from where the object is then.
 using System;
 using System.Collections;
 using System.Globalization;
@@ -10,7 +11,8 @@ public class iTween : MonoBehaviour
 {
 	Vector3 mFrom, mTo;
 	float mTime, mElapsed;
-	bool mLocal, mStopped;
+	bool mLocal, mStarted, mStopped;
+	Hashtable mArgs;
 
 	// Pairs of name and value.
 	public static Hashtable Hash(params object[] args)
@@ -26,16 +28,22 @@ public class iTween : MonoBehaviour
 	// Keys: "x", "y", "z" (a missing axis stays), "time" (seconds, 1 by default), "islocal".
 	public static void MoveTo(GameObject target, Hashtable args)
 	{
-		foreach (iTween old in target.GetComponents<iTween>())
-		{
-			old.mStopped = true;
-			Destroy(old);
-		}
-		iTween tween = target.AddComponent<iTween>();
-		tween.mLocal = args.Contains("islocal") && Convert.ToBoolean(args["islocal"], CultureInfo.InvariantCulture);
-		tween.mFrom = tween.mLocal ? target.transform.localPosition : target.transform.position;
-		tween.mTo = new Vector3(Number(args, "x", tween.mFrom.x), Number(args, "y", tween.mFrom.y), Number(args, "z", tween.mFrom.z));
-		tween.mTime = Number(args, "time", 1f);
+		target.AddComponent<iTween>().mArgs = args;
+	}
+
+	void Start()
+	{
+		foreach (iTween old in GetComponents<iTween>())
+			if (old.mStarted && !old.mStopped)
+			{
+				old.mStopped = true;
+				Destroy(old);
+			}
+		mStarted = true;
+		mLocal = mArgs.Contains("islocal") && Convert.ToBoolean(mArgs["islocal"], CultureInfo.InvariantCulture);
+		mFrom = mLocal ? transform.localPosition : transform.position;
+		mTo = new Vector3(Number(mArgs, "x", mFrom.x), Number(mArgs, "y", mFrom.y), Number(mArgs, "z", mFrom.z));
+		mTime = Number(mArgs, "time", 1f);
 	}
 
 	static float Number(Hashtable args, string key, float fallback)
