@@ -188,6 +188,7 @@ public static class Scenes
 			return spot;
 		});
 		game.missionCreator = missions;
+		Add<CalibrationManager>(Obj("CalibrationManager"));
 
 		GameObject offers = Obj("Offers");
 		OfferController offer = Add<OfferController>(offers);
@@ -286,13 +287,46 @@ public static class Scenes
 		mapCamera.orthographicSize = 200;
 		Add<CameraSquareSize>(minimapCamera);
 		GameObject minimapSize = Obj("MinimapSize", hud);
-		Add<FullScreenController>(minimapSize).joypadFireButton = Pad("MinimapSizeButton", minimapSize, new Rect(10, 260, 40, 40));
+		FullScreenController fullScreen = Add<FullScreenController>(minimapSize);
+		fullScreen.joypadFireButton = Pad("MinimapSizeButton", minimapSize, new Rect(10, 260, 40, 40));
+		fullScreen.onReleaseReturnPosition = false;
+		GameObject minimapZoom = Obj("MinimapZoom", hud);
+		JoystickRudder rudderZoom = Add<JoystickRudder>(minimapZoom);
+		rudderZoom.joypadFireButton = Pad("MinimapZoomButton", minimapZoom, new Rect(60, 260, 40, 40));
+		rudderZoom.onReleaseReturnPosition = false;
+
+		// The GPS map in the minimap camera's view, zoomed by touching its 3D buttons.
+		Add<TGTouchManager>(Obj("TouchManager", hud));
+		GameObject gpsMap = Obj("GPSMap", minimapCamera, new Vector3(0, 0, 20));
+		gpsMap.transform.localScale = new Vector3(2, 2, 1);
+		TGKeepScale gpsPin = Add<TGKeepScale>(Obj("GPSPin", gpsMap));
+		for (int i = 0; i < 2; i++)
+		{
+			TGZoomButtons zoom = Add<TGZoomButtons>(Obj(i == 0 ? "GPSZoomIn" : "GPSZoomOut", minimapCamera, new Vector3(80 + 80 * i, -160, 10)));
+			Box(zoom.gameObject, Vector3.zero, new Vector3(40, 40, 1)).isTrigger = true;
+			zoom.terrain = gpsMap;
+			zoom.waypoint = gpsPin;
+			zoom.increment = i == 0 ? 0.5f : -0.5f;
+		}
 
 		GameObject minimap = Obj("Minimap", hud);
 		TGMinimap2 map = Add<TGMinimap2>(minimap);
 		map.map = Mat("Minimap");
 		map.mapObject = minimap;
 		map.playerPin = Sprite("PlayerPin", minimap, "Pin").transform;
+		GameObject terrain = Obj("MapTerrain", minimap);
+		terrain.transform.localScale = new Vector3(2, 2, 1);
+		KeepScale targetPin = Add<KeepScale>(Sprite("TargetPin", terrain, "Target").gameObject);
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject button = Obj(i == 0 ? "ButtonZoomIn" : "ButtonZoomOut", minimap);
+			ZoomButtons zoom = Add<ZoomButtons>(button);
+			zoom.terrain = terrain;
+			zoom.waypoint = targetPin;
+			zoom.increment = i == 0 ? 0.5f : -0.5f;
+			Add<UISprite>(button).spriteName = button.name;
+			Add<UIButton>(button).onClick.Add(new EventDelegate(zoom, "init"));
+		}
 
 		GameObject pause = Obj("Pause", hud);
 		PauseController pauseController = Add<PauseController>(pause);
@@ -323,6 +357,20 @@ public static class Scenes
 		HelpMenuController help = Add<HelpMenuController>(Obj("Help", hud));
 		help.helpMenu = Label("HelpMenu", help.gameObject, "Keys 0-9 throttle, axes fly, P pause, H help").gameObject;
 		help.helpMenu.SetActive(false);
+		UIButtonActivate showHelp = Add<UIButtonActivate>(Sprite("ButtonHelp", help.gameObject, "ButtonHelp").gameObject);
+		showHelp.target = help.helpMenu;
+		GameObject tipCamera = Obj("TipCamera", hud, new Vector3(0, -1000, 0));
+		MissionTip tip = Add<MissionTip>(Obj("MissionTip", tipCamera, new Vector3(0, -4, 5)));
+		tip.cam = Add<Camera>(tipCamera);
+		tip.cam.orthographic = true;
+		tip.cam.depth = 2;
+		tip.text = Add<TextMesh>(Obj("TipText", tip.gameObject));
+		Add<MeshRenderer>(tip.text.gameObject);
+		tip.tipBar = Obj("TipBar", tip.gameObject);
+		Add<MeshRenderer>(tip.tipBar);
+		tip.secondsOff = 12;
+		tip.speed = 0.25f;
+		tip.showMessageCount = 2;
 
 		ButtonChangeCameraController changeCamera = Add<ButtonChangeCameraController>(Obj("ChangeCamera", hud));
 		Button("ButtonChangeCamera", changeCamera.gameObject, changeCamera, "OnButtonChangeCameraClicked");
@@ -405,6 +453,10 @@ public static class Scenes
 		shadow.shadowMaterial = Mat("BlobShadow");
 		shadow.MaskForHeli = Physics.DefaultRaycastLayers;
 
+		CockpitEnable cockpit = Add<CockpitEnable>(heli);
+		cockpit.listEnable = new[] { Obj("CockpitDetails", model) };
+		cockpit.listEnable[0].SetActive(false);
+		cockpit.listDisable = new[] { Obj("ExteriorCanopy", model) };
 		Add<AircraftCamera>(FlightCamera("ChaseCamera", heli, new Vector3(0, 4, -16)));
 		Add<CockpitCam>(FlightCamera("CockpitCamera", heli, new Vector3(0, 1.5f, 1.5f)));
 		Add<OrbitCam>(FlightCamera("OrbitCamera", heli, new Vector3(0, 6, -20)));

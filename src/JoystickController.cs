@@ -299,10 +299,30 @@ public abstract class JoystickController : MonoBehaviour
 
     void fadeOutAll()
     {
+        if (blockFadeOut)
+            return;
+        alfa = Mathf.Max(alfa - 0.1f, 0);
+        fadeTexture(joypadArea);
+        fadeTexture(joypadDirectional);
+        fadeTexture(joypadFireButton);
+        if (alfa <= 0)
+        {
+            fadeoutActive = false;
+            CancelInvoke("fadeOutAll");
+        }
     }
 
     void fadeInAll()
     {
+        alfa = Mathf.Min(alfa + 0.1f, maxAlfa);
+        fadeTexture(joypadArea);
+        fadeTexture(joypadDirectional);
+        fadeTexture(joypadFireButton);
+        if (alfa >= maxAlfa)
+        {
+            fadeInActive = false;
+            CancelInvoke("fadeInAll");
+        }
     }
 
 

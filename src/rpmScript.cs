@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Computes a gauge angle from propeller RPM relative to the start rotation.
+/// Turns the gauge by an angle from propeller RPM relative to the start rotation.
 /// </summary>
 public class RPMScript : MonoBehaviour 
 {
@@ -49,6 +49,7 @@ public class RPMScript : MonoBehaviour
             newRotation.x = startRotation.x;
             newRotation.y = startRotation.y + (moveUp / 1.8f);
             newRotation.z = startRotation.z;
+            transform.localEulerAngles = newRotation;
         }
 
     }
