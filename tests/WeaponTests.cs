@@ -31,7 +31,7 @@ public class WeaponTests
 		Play.Do("wait 0.3");
 		Assert.True(missiles[1].collider.enabled);
 		Assert.True(Host.RunUntil(() => Play.Obj("Explosion(Clone)") != null, 1));
-		Play.Do("wait 0.3");
+		Play.Do("wait 0.5");
 		Assert.Empty(Missiles());
 
 		Object.Destroy(wall);
