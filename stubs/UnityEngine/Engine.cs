@@ -43,9 +43,7 @@ namespace UnityEngine
 		public static float fixedDeltaTime = 0.02f;
 		public static float time { get { return inFixedStep ? fixedTime : frameTime; } }
 		public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : deltaTimeValue; } }
-		public static float unscaledDeltaTime { get { return Host.FrameTime; } }
 		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
 		public static int frameCount { get { return Host.frameCount; } }
 		internal static void Reset()
 		{
@@ -65,8 +63,6 @@ namespace UnityEngine
 		/// <summary>Loading takes a few frames; the scene switches at the end of the frame it is done.</summary>
 		public bool isDone { get { return Host.frameCount >= startFrame + Frames; } }
 		public float progress { get { return isDone ? 1 : Math.Min(0.9f, (Host.frameCount - startFrame) * 0.9f / (Frames - 1)); } }
-		public bool allowSceneActivation = true;
-		public int priority;
 	}
 
 	public static class Application
@@ -80,7 +76,6 @@ namespace UnityEngine
 		public static ThreadPriority backgroundLoadingPriority = ThreadPriority.Normal;
 		public static string dataPath { get { return Path.GetFullPath("Assets"); } }
 		public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
-		public static string persistentDataPath { get { return Directory.GetCurrentDirectory(); } }
 
 		public static void LoadLevel(string name) { Host.RequestLoad(name); }
 		public static AsyncOperation LoadLevelAsync(string name)
@@ -94,7 +89,6 @@ namespace UnityEngine
 			Debug.Log("Application.Quit");
 			Host.QuitRequested = true;
 		}
-		public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
 	}
 
 	public static class Screen
@@ -102,18 +96,12 @@ namespace UnityEngine
 		public static int width = 1280;
 		public static int height = 720;
 		public static int sleepTimeout;
-		public static float dpi = 160;
 		public static bool fullScreen = true;
 	}
 
 	public static class SystemInfo
 	{
 		public static int systemMemorySize = 2048;
-		public static int graphicsMemorySize = 512;
-		public static string deviceModel = "Stand-in device";
-		public static string deviceUniqueIdentifier = "stand-in-device";
-		public static string operatingSystem = "Stand-in OS";
-		public static bool supportsRenderTextures = true;
 	}
 
 	public static class QualitySettings
@@ -121,7 +109,6 @@ namespace UnityEngine
 		public static string[] names = { "MobileLow", "MobileMedium", "MobileHigh", "Desktop" };
 		static int level = 1;
 		public static int masterTextureLimit;
-		public static float shadowDistance = 50;
 		public static int GetQualityLevel() { return level; }
 		public static void SetQualityLevel(int index) { level = Mathf.Clamp(index, 0, names.Length - 1); }
 		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { SetQualityLevel(index); }
@@ -131,14 +118,12 @@ namespace UnityEngine
 	{
 		public static bool fog;
 		public static float fogStartDistance = 0, fogEndDistance = 300, fogDensity = 0.01f;
-		public static Color fogColor = Color.gray, ambientLight = Color.gray;
-		public static Material skybox;
 	}
 
 	public static class Input
 	{
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), previous = new HashSet<KeyCode>(), once = new HashSet<KeyCode>();
-		static HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+		static HashSet<KeyCode> down = new HashSet<KeyCode>();
 		internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static readonly bool[] buttons = new bool[3], buttonsBefore = new bool[3];
 		static Vector3 mouse, mouseBefore;
@@ -146,12 +131,10 @@ namespace UnityEngine
 		static Dictionary<int, Vector2> fingersBefore = new Dictionary<int, Vector2>();
 		static Touch[] touchList = new Touch[0];
 		public static Vector3 acceleration;
-		public static bool multiTouchEnabled = true;
-		public static bool simulateMouseWithTouches = true;
 
 		internal static void Reset()
 		{
-			held.Clear(); previous.Clear(); once.Clear(); down.Clear(); up.Clear(); axes.Clear();
+			held.Clear(); previous.Clear(); once.Clear(); down.Clear(); axes.Clear();
 			Array.Clear(buttons, 0, 3); Array.Clear(buttonsBefore, 0, 3);
 			mouse = mouseBefore = Vector3.zero;
 			fingers.Clear(); fingersBefore.Clear();
@@ -190,8 +173,6 @@ namespace UnityEngine
 		{
 			down = new HashSet<KeyCode>(held);
 			down.ExceptWith(previous);
-			up = new HashSet<KeyCode>(previous);
-			up.ExceptWith(held);
 			List<Touch> list = new List<Touch>();
 			foreach (KeyValuePair<int, Vector2> f in fingers)
 			{
@@ -245,17 +226,11 @@ namespace UnityEngine
 		public static bool GetKey(string name) { return GetKey(Parse(name)); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyDown(string name) { return GetKeyDown(Parse(name)); }
-		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-		public static bool GetKeyUp(string name) { return GetKeyUp(Parse(name)); }
-		public static bool GetButton(string name) { return GetAxis(name) != 0; }
 		public static bool GetMouseButton(int button) { return buttons[button]; }
 		public static bool GetMouseButtonDown(int button) { return buttons[button] && !buttonsBefore[button]; }
 		public static bool GetMouseButtonUp(int button) { return !buttons[button] && buttonsBefore[button]; }
 		public static Vector3 mousePosition { get { return mouse; } }
-		public static bool anyKey { get { return held.Count > 0 || buttons[0]; } }
 		public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
-		public static int touchCount { get { return touchList.Length; } }
-		public static Touch GetTouch(int index) { return touchList[index]; }
 
 		/// <summary>Axes that the host set; "Mouse X" and "Mouse Y" otherwise follow the mouse's movement.</summary>
 		public static float GetAxis(string name)
@@ -269,7 +244,6 @@ namespace UnityEngine
 				return (mouse.y - mouseBefore.y) * 0.1f;
 			return 0;
 		}
-		public static float GetAxisRaw(string name) { return GetAxis(name); }
 	}
 
 	public static class Debug
@@ -292,9 +266,6 @@ namespace UnityEngine
 		public static void DrawLine(Vector3 start, Vector3 end) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void Break() { }
 	}
 
 	/// <summary>Kept in memory; Save writes them to one file, read back at the next start.</summary>
@@ -320,8 +291,6 @@ namespace UnityEngine
 							string key = Unescape(p[1]), v = Unescape(p[2]);
 							if (p[0] == "i")
 								values[key] = int.Parse(v, CultureInfo.InvariantCulture);
-							else if (p[0] == "f")
-								values[key] = float.Parse(v, CultureInfo.InvariantCulture);
 							else
 								values[key] = v;
 						}
@@ -350,17 +319,12 @@ namespace UnityEngine
 		public static void Reload() { values = null; }
 
 		public static void SetInt(string key, int value) { Values[key] = value; }
-		public static void SetFloat(string key, float value) { Values[key] = value; }
 		public static void SetString(string key, string value) { Values[key] = value; }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { object v; return Values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0); }
-		public static float GetFloat(string key, float defaultValue) { object v; return Values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
 		public static string GetString(string key) { return GetString(key, string.Empty); }
 		public static string GetString(string key, string defaultValue) { object v; return Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); }
-		public static void DeleteAll() { Values.Clear(); }
 		public static void Save()
 		{
 			if (path == null)
@@ -368,7 +332,7 @@ namespace UnityEngine
 			StringBuilder b = new StringBuilder();
 			foreach (KeyValuePair<string, object> kv in Values)
 			{
-				string type = kv.Value is int ? "i" : kv.Value is float ? "f" : "s";
+				string type = kv.Value is int ? "i" : "s";
 				b.Append(type).Append('\t').Append(Escape(kv.Key)).Append('\t').Append(Escape(Convert.ToString(kv.Value, CultureInfo.InvariantCulture))).Append('\n');
 			}
 			File.WriteAllText(path, b.ToString());
@@ -433,6 +397,5 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static void UnloadUnusedAssets() { }
 	}
 }

@@ -305,7 +305,7 @@ namespace UnityEngine
 							c.started = true;
 							object r = Call(c, "Start", null);
 							if (r is IEnumerator)
-								StartCoroutine((MonoBehaviour)c, (IEnumerator)r, "Start");
+								StartCoroutine((MonoBehaviour)c, (IEnumerator)r);
 						}
 				if (!any)
 					return;
@@ -365,7 +365,7 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void SendMessage(GameObject go, string name, object value, bool hasValue, SendMessageOptions options)
+		internal static void SendMessage(GameObject go, string name, object value, SendMessageOptions options)
 		{
 			bool received = false;
 			if (go.activeInHierarchy)
@@ -429,9 +429,9 @@ namespace UnityEngine
 			invokes.RemoveAll(i => i.cancelled);
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			Coroutine c = new Coroutine { owner = owner, methodName = methodName };
+			Coroutine c = new Coroutine { owner = owner };
 			if (routine == null)
 				return c;
 			c.stack.Push(routine);
@@ -440,13 +440,6 @@ namespace UnityEngine
 			return c;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> which)
-		{
-			foreach (Coroutine c in coroutines)
-				if (c.owner == (object)owner && which(c))
-					c.done = true;
-			coroutines.RemoveAll(c => c.done);
-		}
 
 		static void Step(Coroutine c)
 		{

@@ -8,10 +8,8 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideAndDontSave = 61, DontSave = 52 }
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 	public enum Space { World, Self }
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
 	public class Object
 	{
@@ -19,7 +17,6 @@ namespace UnityEngine
 		readonly int instanceId = ++nextId;
 		string objectName = string.Empty;
 		internal bool destroyed;
-		public HideFlags hideFlags;
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
 		public int GetInstanceID() { return instanceId; }
@@ -43,11 +40,6 @@ namespace UnityEngine
 		{
 			if (!IsNull(obj))
 				Host.ScheduleDestroy(obj, Time.time + t);
-		}
-		public static void DestroyImmediate(Object obj)
-		{
-			if (!IsNull(obj))
-				Host.DestroyNow(obj);
 		}
 		public static void DontDestroyOnLoad(Object obj)
 		{
@@ -130,7 +122,6 @@ namespace UnityEngine
 			selfActive = value;
 			Host.ActivationChanged(this, was);
 		}
-		public bool CompareTag(string t) { return tag == t; }
 
 		public Component AddComponent(Type type)
 		{
@@ -154,26 +145,15 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in components)
-				if (c.GetType().Name == type && !c.destroyed)
-					return c;
-			return null;
-		}
-		public Component[] GetComponents(Type type) { return Collect(type, false, true, false); }
-		public T[] GetComponents<T>() { return (T[])(object)GetComponents(typeof(T)); }
+		public T[] GetComponents<T>() { return (T[])(object)Collect(typeof(T), false, true); }
 		public T GetComponentInChildren<T>()
 		{
-			Component[] all = Collect(typeof(T), true, false, false);
+			Component[] all = Collect(typeof(T), true, false);
 			return all.Length > 0 ? (T)(object)all[0] : default(T);
 		}
-		public Component[] GetComponentsInChildren(Type type) { return Collect(type, true, false, false); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return Collect(type, true, includeInactive, false); }
-		public T[] GetComponentsInChildren<T>() { return (T[])(object)Collect(typeof(T), true, false, false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return (T[])(object)Collect(typeof(T), true, includeInactive, false); }
+		public T[] GetComponentsInChildren<T>() { return (T[])(object)Collect(typeof(T), true, false); }
 
-		internal Component[] Collect(Type type, bool children, bool includeInactive, bool unused)
+		internal Component[] Collect(Type type, bool children, bool includeInactive)
 		{
 			List<Component> found = new List<Component>();
 			Gather(type, children, includeInactive, found, true);
@@ -194,16 +174,9 @@ namespace UnityEngine
 					child.gameObject.Gather(type, true, includeInactive, found, false);
 		}
 
-		public void SendMessage(string methodName) { Host.SendMessage(this, methodName, null, false, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { Host.SendMessage(this, methodName, value, true, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { Host.SendMessage(this, methodName, value, true, options); }
-		public void SendMessage(string methodName, SendMessageOptions options) { Host.SendMessage(this, methodName, null, false, options); }
-		public void BroadcastMessage(string methodName, object value = null)
-		{
-			foreach (GameObject go in transform.SubtreeObjects())
-				if (go.activeInHierarchy)
-					Host.SendMessage(go, methodName, value, value != null, SendMessageOptions.DontRequireReceiver);
-		}
+		public void SendMessage(string methodName) { Host.SendMessage(this, methodName, null, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string methodName, object value) { Host.SendMessage(this, methodName, value, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { Host.SendMessage(this, methodName, value, options); }
 
 		public static GameObject Find(string name)
 		{
@@ -229,7 +202,6 @@ namespace UnityEngine
 			GameObject[] all = FindGameObjectsWithTag(tag);
 			return all.Length > 0 ? all[0] : null;
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			List<GameObject> found = new List<GameObject>();
@@ -238,16 +210,6 @@ namespace UnityEngine
 					found.Add(go);
 			return found.ToArray();
 		}
-		public static GameObject CreatePrimitive(PrimitiveType type)
-		{
-			GameObject go = new GameObject(type.ToString());
-			go.AddComponent<MeshRenderer>();
-			if (type == PrimitiveType.Sphere)
-				go.AddComponent<SphereCollider>();
-			else
-				go.AddComponent<BoxCollider>();
-			return go;
-		}
 
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
@@ -255,8 +217,6 @@ namespace UnityEngine
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Light light { get { return GetComponent<Light>(); } }
-		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
-		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 	}
 
 	public class Component : Object
@@ -268,21 +228,14 @@ namespace UnityEngine
 		public Transform transform { get { return go.transform; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
 		public string tag { get { return go.tag; } set { go.tag = value; } }
-		public bool CompareTag(string t) { return go.tag == t; }
 
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public Component GetComponent(string type) { return go.GetComponent(type); }
 		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-		public Component[] GetComponents(Type type) { return go.GetComponents(type); }
 		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
-		public Component[] GetComponentsInChildren(Type type) { return go.GetComponentsInChildren(type); }
 		public void SendMessage(string methodName) { go.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName, object value = null) { go.BroadcastMessage(methodName, value); }
 
 		public Rigidbody rigidbody { get { return go.rigidbody; } }
 		public Renderer renderer { get { return go.renderer; } }
@@ -290,8 +243,6 @@ namespace UnityEngine
 		public Camera camera { get { return go.camera; } }
 		public Collider collider { get { return go.collider; } }
 		public Light light { get { return go.light; } }
-		public GUITexture guiTexture { get { return go.guiTexture; } }
-		public ParticleEmitter particleEmitter { get { return go.particleEmitter; } }
 	}
 
 	public class Behaviour : Component
@@ -308,7 +259,6 @@ namespace UnityEngine
 				Host.EnabledChanged(this);
 			}
 		}
-		public bool isActiveAndEnabled { get { return isEnabled && go.activeInHierarchy; } }
 	}
 
 	public class YieldInstruction { }
@@ -317,8 +267,6 @@ namespace UnityEngine
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public class WaitForFixedUpdate : YieldInstruction { }
-	public class WaitForEndOfFrame : YieldInstruction { }
 
 	public sealed class Coroutine : YieldInstruction
 	{
@@ -328,12 +276,10 @@ namespace UnityEngine
 		internal float resumeAt;
 		internal int steppedFrame;
 		internal bool done;
-		internal string methodName;
 	}
 
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout = true;
 
 		public void Invoke(string methodName, float time) { Host.AddInvoke(this, methodName, time, -1); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Host.AddInvoke(this, methodName, time, repeatRate); }
@@ -341,7 +287,7 @@ namespace UnityEngine
 		public void CancelInvoke(string methodName) { Host.CancelInvoke(this, methodName); }
 		public bool IsInvoking(string methodName) { return Host.IsInvoking(this, methodName); }
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine, null); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
@@ -352,12 +298,8 @@ namespace UnityEngine
 				return null;
 			}
 			object[] args = m.GetParameters().Length == 1 ? new[] { value } : null;
-			return Host.StartCoroutine(this, (IEnumerator)m.Invoke(this, args), methodName);
+			return Host.StartCoroutine(this, (IEnumerator)m.Invoke(this, args));
 		}
-		public void StopCoroutine(string methodName) { Host.StopCoroutines(this, c => c.methodName == methodName); }
-		public void StopCoroutine(Coroutine routine) { Host.StopCoroutines(this, c => c == routine); }
-		public void StopCoroutine(IEnumerator routine) { Host.StopCoroutines(this, c => c.stack.Contains(routine)); }
-		public void StopAllCoroutines() { Host.StopCoroutines(this, c => true); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}
@@ -383,10 +325,6 @@ namespace UnityEngine
 		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
 	}
 	public sealed class HideInInspector : Attribute { }
-	public sealed class SerializeField : Attribute { }
 	public sealed class ExecuteInEditMode : Attribute { }
 	public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
-	public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-	public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-	public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
 }

@@ -5,15 +5,11 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
-
 	public class Rigidbody : Component
 	{
 		public float mass = 1;
 		public float drag;
-		public float angularDrag = 0.05f;
 		public Vector3 velocity;
-		public Vector3 angularVelocity;
 		public bool useGravity = true;
 		public bool isKinematic;
 		public bool freezeRotation;
@@ -21,28 +17,10 @@ namespace UnityEngine
 		internal Vector3 force, moveTarget;
 		internal bool hasMoveTarget;
 
-		public void AddForce(Vector3 f) { AddForce(f, ForceMode.Force); }
-		public void AddForce(Vector3 f, ForceMode mode)
-		{
-			switch (mode)
-			{
-				case ForceMode.Force: force += f; break;
-				case ForceMode.Acceleration: force += f * mass; break;
-				case ForceMode.Impulse: velocity += f / mass; break;
-				case ForceMode.VelocityChange: velocity += f; break;
-			}
-		}
-		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
-		public void AddRelativeForce(Vector3 f) { AddForce(transform.TransformDirection(f), ForceMode.Force); }
-		public void AddRelativeForce(Vector3 f, ForceMode mode) { AddForce(transform.TransformDirection(f), mode); }
-		public void AddTorque(Vector3 torque) { }
-		public void AddRelativeTorque(Vector3 torque) { }
+		public void AddForce(Vector3 f) { force += f; }
+		public void AddRelativeForce(Vector3 f) { force += transform.TransformDirection(f); }
 		public void MovePosition(Vector3 position) { moveTarget = position; hasMoveTarget = true; }
 		public void MoveRotation(Quaternion rotation) { transform.rotation = rotation; }
-		public void Sleep() { velocity = Vector3.zero; }
-		public void WakeUp() { }
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 	}
 
 	public abstract class Collider : Component
@@ -93,7 +71,6 @@ namespace UnityEngine
 		public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Vector3.one * WorldRadius * 2); } }
 	}
 
-	public class MeshCollider : BoxCollider { }
 
 	public struct RaycastHit
 	{
@@ -118,8 +95,6 @@ namespace UnityEngine
 	{
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 		public const int DefaultRaycastLayers = ~(1 << 2);
-		public const int IgnoreRaycastLayer = 1 << 2;
-		public const int AllLayers = ~0;
 		const float Skin = 0.01f;
 		const float Friction = 5;
 
@@ -245,23 +220,19 @@ namespace UnityEngine
 			Rigidbody mineBody = BodyOf(mine), otherBody = BodyOf(other);
 			GameObject first = mineBody != null ? mineBody.gameObject : mine.gameObject;
 			GameObject second = otherBody != null ? otherBody.gameObject : other.gameObject;
-			Host.SendMessage(first, message, new Collision { collider = other, rigidbody = otherBody, relativeVelocity = relative }, true, SendMessageOptions.DontRequireReceiver);
-			Host.SendMessage(second, message, new Collision { collider = mine, rigidbody = mineBody, relativeVelocity = relative }, true, SendMessageOptions.DontRequireReceiver);
+			Host.SendMessage(first, message, new Collision { collider = other, rigidbody = otherBody, relativeVelocity = relative }, SendMessageOptions.DontRequireReceiver);
+			Host.SendMessage(second, message, new Collision { collider = mine, rigidbody = mineBody, relativeVelocity = relative }, SendMessageOptions.DontRequireReceiver);
 		}
 
 		static void NotifyTrigger(Collider mine, Collider other, string message)
 		{
-			Host.SendMessage(BodyOf(mine) != null ? BodyOf(mine).gameObject : mine.gameObject, message, other, true, SendMessageOptions.DontRequireReceiver);
-			Host.SendMessage(BodyOf(other) != null ? BodyOf(other).gameObject : other.gameObject, message, mine, true, SendMessageOptions.DontRequireReceiver);
+			Host.SendMessage(BodyOf(mine) != null ? BodyOf(mine).gameObject : mine.gameObject, message, other, SendMessageOptions.DontRequireReceiver);
+			Host.SendMessage(BodyOf(other) != null ? BodyOf(other).gameObject : other.gameObject, message, mine, SendMessageOptions.DontRequireReceiver);
 		}
 
-		public static bool Raycast(Vector3 origin, Vector3 direction) { RaycastHit hit; return Raycast(origin, direction, out hit, Mathf.Infinity, DefaultRaycastLayers); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { RaycastHit hit; return Raycast(origin, direction, out hit, maxDistance, DefaultRaycastLayers); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Raycast(origin, direction, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { return Raycast(origin, direction, out hitInfo, maxDistance, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray.origin, ray.direction, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask); }
 
 		/// <summary>The nearest enabled collider on the ray within maxDistance whose layer is in the mask.</summary>
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)

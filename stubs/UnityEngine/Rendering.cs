@@ -14,7 +14,6 @@ namespace UnityEngine
 	public enum FilterMode { Point, Bilinear, Trilinear }
 	public enum TextureWrapMode { Repeat, Clamp }
 	public enum LightType { Spot, Directional, Point }
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 
 	public class Camera : Behaviour
 	{
@@ -22,13 +21,9 @@ namespace UnityEngine
 		public bool orthographic;
 		public float orthographicSize = 5;
 		public float depth;
-		public float nearClipPlane = 0.3f;
 		public float farClipPlane = 1000;
 		public RenderTexture targetTexture;
 		public Rect rect = new Rect(0, 0, 1, 1);
-		public int cullingMask = -1;
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-		public Color backgroundColor = Color.black;
 
 		/// <summary>The enabled cameras on active objects.</summary>
 		public static Camera[] allCameras
@@ -55,7 +50,6 @@ namespace UnityEngine
 		public float aspect { get { return (float)Screen.width * rect.width / (Screen.height * rect.height); } }
 		public float pixelWidth { get { return Screen.width * rect.width; } }
 		public float pixelHeight { get { return Screen.height * rect.height; } }
-		public void Render() { }
 
 		public Ray ViewportPointToRay(Vector3 p)
 		{
@@ -76,7 +70,6 @@ namespace UnityEngine
 			Vector3 local = transform.InverseTransformDirection(r.direction);
 			return transform.position + r.direction * (p.z / local.z);
 		}
-		public Vector3 ScreenToWorldPoint(Vector3 p) { return ViewportToWorldPoint(ScreenToViewportPoint(p)); }
 		public Vector3 WorldToViewportPoint(Vector3 w)
 		{
 			Vector3 local = transform.InverseTransformDirection(w - transform.position);
@@ -93,7 +86,6 @@ namespace UnityEngine
 		bool isEnabled = true;
 		public bool enabled { get { return isEnabled; } set { isEnabled = value; } }
 		public Material[] sharedMaterials = new Material[0];
-		public bool castShadows = true, receiveShadows = true;
 		public Material sharedMaterial
 		{
 			get { return sharedMaterials.Length > 0 ? sharedMaterials[0] : null; }
@@ -119,11 +111,9 @@ namespace UnityEngine
 		}
 	}
 	public class MeshRenderer : Renderer { }
-	public class SkinnedMeshRenderer : Renderer { }
 
 	public class LineRenderer : Renderer
 	{
-		public bool useWorldSpace = true;
 		public Vector3[] positions = new Vector3[0];
 		public float startWidth = 1, endWidth = 1;
 		public void SetVertexCount(int count) { Array.Resize(ref positions, count); }
@@ -136,7 +126,6 @@ namespace UnityEngine
 	{
 		public string text = string.Empty;
 		public float characterSize = 1;
-		public int fontSize;
 		public Color color = Color.white;
 	}
 
@@ -170,9 +159,6 @@ namespace UnityEngine
 		public void SetTextureScale(string property, Vector2 v) { scales[property] = v; }
 		public Vector2 GetTextureOffset(string property) { Vector2 v; return offsets.TryGetValue(property, out v) ? v : Vector2.zero; }
 		public void SetTextureOffset(string property, Vector2 v) { offsets[property] = v; }
-		public void SetColor(string property, Color c) { if (property == "_Color") color = c; }
-		public void SetFloat(string property, float f) { }
-		public bool HasProperty(string property) { return true; }
 	}
 
 	public class Texture : Object
@@ -189,7 +175,6 @@ namespace UnityEngine
 	{
 		public RenderTexture(int width, int height, int depth) { w = width; h = height; }
 		public bool isPowerOfTwo;
-		public bool IsCreated() { return true; }
 		public void Create() { }
 		public void Release() { }
 	}
@@ -245,13 +230,6 @@ namespace UnityEngine
 		}
 		public void Apply() { }
 		public void Apply(bool updateMipmaps) { }
-		public bool Resize(int width, int height)
-		{
-			w = width;
-			h = height;
-			pixels = new Color[width * height];
-			return true;
-		}
 		public bool LoadImage(byte[] data)
 		{
 			Texture2D t = Placeholder(data);
@@ -267,20 +245,12 @@ namespace UnityEngine
 		public Texture texture;
 		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
 		public Rect pixelInset;
-		public bool HitTest(Vector3 screenPosition) { return pixelInset.Contains(screenPosition); }
-	}
-
-	public class GUIText : Behaviour
-	{
-		public string text = string.Empty;
 	}
 
 	public class Light : Behaviour
 	{
 		public LightType type = LightType.Point;
-		public float intensity = 1;
 		public float range = 10;
-		public float spotAngle = 30;
 		public Color color = Color.white;
 	}
 
@@ -290,7 +260,6 @@ namespace UnityEngine
 	{
 		public Flare flare;
 		public float brightness = 1;
-		public float fadeSpeed = 3;
 		public Color color = Color.white;
 	}
 
@@ -300,12 +269,8 @@ namespace UnityEngine
 		public bool enabled { get { return isEnabled; } set { isEnabled = value; } }
 		public bool emit = true;
 		public float minSize = 0.1f, maxSize = 0.1f;
-		public float minEnergy = 3, maxEnergy = 3;
-		public float minEmission = 50, maxEmission = 50;
+		public float maxEnergy = 3;
 		public int particleCount;
-		public void Emit() { particleCount++; }
-		public void Emit(int count) { particleCount += count; }
-		public void ClearParticles() { particleCount = 0; }
 	}
 
 	/// <summary>Animates an emitter's particles; with autodestruct its object is destroyed once they are gone.</summary>
@@ -339,8 +304,6 @@ namespace UnityEngine
 		public void Play(ulong delay) { playing = true; }
 		public void Stop() { playing = false; }
 		public void Pause() { playing = false; }
-		public void PlayOneShot(AudioClip clip) { }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 	}
 
 	public class AudioListener : Behaviour
@@ -352,27 +315,10 @@ namespace UnityEngine
 	public static class GL
 	{
 		public static void SetRevertBackfacing(bool revert) { }
-		public static void PushMatrix() { }
-		public static void PopMatrix() { }
-	}
-
-	public static class Gizmos
-	{
-		public static Color color;
-		public static void DrawLine(Vector3 from, Vector3 to) { }
-		public static void DrawSphere(Vector3 center, float radius) { }
-		public static void DrawWireSphere(Vector3 center, float radius) { }
-		public static void DrawCube(Vector3 center, Vector3 size) { }
-		public static void DrawWireCube(Vector3 center, Vector3 size) { }
 	}
 
 	public class GUIStyle { }
 	public class GUISkin : Object { }
-	public class GUIContent
-	{
-		public string text;
-		public GUIContent(string text) { this.text = text; }
-	}
 	public class GUILayoutOption { }
 
 	/// <summary>Draws nothing; a button reports a click when the host pressed it by its text.</summary>
@@ -382,7 +328,6 @@ namespace UnityEngine
 		public static int depth;
 		public static GUISkin skin;
 		public static bool enabled = true;
-		public static void DrawTexture(Rect position, Texture image) { }
 		public static void Label(Rect position, string text) { }
 		public static void Label(Rect position, string text, GUIStyle style) { }
 		public static void Box(Rect position, string text) { }
@@ -399,16 +344,11 @@ namespace UnityEngine
 		public static void BeginArea(Rect screenRect) { }
 		public static void BeginArea(Rect screenRect, GUIStyle style) { }
 		public static void EndArea() { }
-		public static void BeginHorizontal(params GUILayoutOption[] options) { }
-		public static void EndHorizontal() { }
-		public static void BeginVertical(params GUILayoutOption[] options) { }
-		public static void EndVertical() { }
 		public static GUILayoutOption Height(float height) { return new GUILayoutOption(); }
-		public static GUILayoutOption Width(float width) { return new GUILayoutOption(); }
 	}
 
 	/// <summary>Sends its request with .NET's HTTP client (file:// reads the file) and reports text, bytes and error.</summary>
-	public class WWW : IDisposable
+	public class WWW
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		readonly Task<byte[]> request;
@@ -447,6 +387,5 @@ namespace UnityEngine
 		public string text { get { return isDone && error == null ? Encoding.UTF8.GetString(request.Result) : string.Empty; } }
 		public Texture2D texture { get { Texture2D t = new Texture2D(2, 2); LoadImageIntoTexture(t); return t; } }
 		public void LoadImageIntoTexture(Texture2D tex) { tex.LoadImage(bytes); }
-		public void Dispose() { }
 	}
 }
