@@ -96,6 +96,8 @@ public static class Commands
 		return true;
 	}
 
+	static string Format(Vector3 v) { return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", v.x, v.y, v.z); }
+
 	static float Number(string word) { return float.Parse(word, CultureInfo.InvariantCulture); }
 
 	static object Argument(string word)
@@ -122,7 +124,7 @@ public static class Commands
 			return;
 		}
 		if (root != null)
-			output.WriteLine(root.name + " position " + root.transform.position + " rotation " + root.transform.eulerAngles);
+			output.WriteLine(root.name + " position " + Format(root.transform.position) + " rotation " + Format(root.transform.eulerAngles));
 		else
 			output.WriteLine("scene " + Application.loadedLevelName);
 		Component[] shown = root != null ? root.GetComponentsInChildren<MonoBehaviour>() : UnityEngine.Object.FindObjectsOfType<MonoBehaviour>();
