@@ -564,13 +564,6 @@ namespace UnityEngine
 		/// <summary>Copies an object's whole hierarchy; references inside the copy point at the copies.</summary>
 		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
 		{
-			if (original is ScriptableObject || original is Material || original is Texture)
-			{
-				Object copy = (Object)Activator.CreateInstance(original.GetType(), true);
-				CopyFields(original, copy, typeof(Object), null);
-				copy.name = original.name + "(Clone)";
-				return copy;
-			}
 			GameObject root = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			bool was = buildingAsset;
@@ -648,7 +641,7 @@ namespace UnityEngine
 			if (value == null)
 				return null;
 			if (value is Object)
-				return map != null && map.TryGetValue((Object)value, out mapped) ? mapped : value;
+				return map.TryGetValue((Object)value, out mapped) ? mapped : value;
 			if (plain.TryGetValue(value, out copy))
 				return copy;
 			Type type = value.GetType();
