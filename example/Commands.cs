@@ -82,6 +82,9 @@ public static class Commands
 				case "gui":
 					Host.PressGUIButton(line.Trim().Substring(4).Trim());
 					break;
+				case "load":
+					Application.LoadLevel(words[1]);
+					break;
 				default:
 					output.WriteLine("unknown command: " + words[0]);
 					return true;
@@ -114,7 +117,11 @@ public static class Commands
 		return word;
 	}
 
-	/// <summary>What the screen shows: labels and sprites under the object (or everywhere), and where the object is.</summary>
+	static string Format(float f) { return f.ToString("F2", CultureInfo.InvariantCulture); }
+
+	/// <summary>What the screen shows under the object (or everywhere): labels, sprites, textures, text meshes,
+	/// sliders, popup lists and the cameras that are on; everywhere the GUI of the last frame; under an
+	/// object where it is, its scale, renderers, lights and lens flares.</summary>
 	public static void Show(string name, TextWriter output)
 	{
 		GameObject root = name != null ? GameObject.Find(name) : null;
@@ -124,16 +131,36 @@ public static class Commands
 			return;
 		}
 		if (root != null)
-			output.WriteLine(root.name + " position " + Format(root.transform.position) + " rotation " + Format(root.transform.eulerAngles));
+			output.WriteLine(root.name + " position " + Format(root.transform.position) + " rotation " + Format(root.transform.eulerAngles)
+				+ (root.transform.localScale != Vector3.one ? " scale " + Format(root.transform.localScale) : ""));
 		else
 			output.WriteLine("scene " + Application.loadedLevelName);
-		Component[] shown = root != null ? root.GetComponentsInChildren<MonoBehaviour>() : UnityEngine.Object.FindObjectsOfType<MonoBehaviour>();
+		Component[] shown = root != null ? root.GetComponentsInChildren<Component>() : UnityEngine.Object.FindObjectsOfType<Component>();
 		foreach (Component c in shown)
 		{
 			if (c is UILabel && ((UILabel)c).enabled)
 				output.WriteLine("  label " + c.name + ": " + ((UILabel)c).text);
 			else if (c is UISprite)
 				output.WriteLine("  sprite " + c.name + ": " + ((UISprite)c).spriteName + (((UISprite)c).enabled ? "" : " (hidden)"));
+			else if (c is UITexture)
+				output.WriteLine("  texture " + c.name + (((UITexture)c).enabled ? "" : " (hidden)"));
+			else if (c is TextMesh)
+				output.WriteLine("  text " + c.name + ": " + ((TextMesh)c).text);
+			else if (c is UISlider)
+				output.WriteLine("  slider " + c.name + ": " + Format(((UISlider)c).value));
+			else if (c is UIPopupList)
+				output.WriteLine("  popup " + c.name + ": " + ((UIPopupList)c).value);
+			else if (c is Camera && ((Camera)c).enabled)
+				output.WriteLine("  camera " + c.name + (((Camera)c).targetTexture != null ? " into " + ((Camera)c).targetTexture.name : ""));
+			else if (root != null && c is MeshRenderer)
+				output.WriteLine("  renderer " + c.name + ": " + (((Renderer)c).sharedMaterial != null ? ((Renderer)c).sharedMaterial.name : "none") + (((Renderer)c).enabled ? "" : " (hidden)"));
+			else if (root != null && c is Light)
+				output.WriteLine("  light " + c.name + (((Light)c).enabled ? "" : " (off)"));
+			else if (root != null && c is LensFlare)
+				output.WriteLine("  flare " + c.name + ": " + (((LensFlare)c).flare != null ? ((LensFlare)c).flare.name : "none") + " " + Format(((LensFlare)c).brightness));
 		}
+		if (root == null)
+			foreach (string text in Host.GUIShown)
+				output.WriteLine("  gui " + text);
 	}
 }

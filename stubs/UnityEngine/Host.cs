@@ -58,6 +58,8 @@ namespace UnityEngine
 		public static void SetAcceleration(Vector3 value) { Input.acceleration = value; }
 		/// <summary>The next GUILayout.Button drawn with this text reports a click.</summary>
 		public static void PressGUIButton(string text) { GUILayout.pressed.Add(text); }
+		/// <summary>The texts of the GUI buttons and labels drawn in the last frame.</summary>
+		public static string[] GUIShown { get { return GUILayout.shown.ToArray(); } }
 
 		internal static void AddLoad(AsyncOperation op) { loads.Add(op); }
 		internal static void RaiseLogged(string line)
@@ -104,6 +106,7 @@ namespace UnityEngine
 			Application.loadedLevelName = string.Empty;
 			AudioListener.pause = false;
 			GUILayout.pressed.Clear();
+			GUILayout.shown.Clear();
 		}
 
 		/// <summary>Loads the named scene at once, as the player does with its first scene.</summary>
@@ -141,6 +144,8 @@ namespace UnityEngine
 			RunInvokes();
 			RunCoroutines();
 			Broadcast("LateUpdate");
+			Render();
+			GUILayout.shown.Clear();
 			Broadcast("OnGUI");
 			RunDestroys();
 			Input.EndFrame();
@@ -310,6 +315,16 @@ namespace UnityEngine
 				if (!any)
 					return;
 			}
+		}
+
+		/// <summary>Each camera that is on renders: its live scripts hear OnPreRender and OnPostRender; nothing is drawn.</summary>
+		static void Render()
+		{
+			foreach (Camera camera in Camera.allCameras)
+				foreach (string message in new[] { "OnPreRender", "OnPostRender" })
+					foreach (Component c in camera.gameObject.components.ToArray())
+						if (c is MonoBehaviour && c.started && Live(c))
+							Call(c, message, null);
 		}
 
 		/// <summary>Sends a per-frame message to every live script that has started.</summary>

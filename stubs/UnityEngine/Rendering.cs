@@ -321,26 +321,27 @@ namespace UnityEngine
 	public class GUISkin : Object { }
 	public class GUILayoutOption { }
 
-	/// <summary>Draws nothing; a button reports a click when the host pressed it by its text.</summary>
+	/// <summary>Draws nothing but notes the texts of the frame's buttons and labels; a button reports a click when the host pressed it by its text.</summary>
 	public static class GUI
 	{
 		public static Color color = Color.white;
 		public static int depth;
 		public static GUISkin skin;
 		public static bool enabled = true;
-		public static void Label(Rect position, string text) { }
-		public static void Label(Rect position, string text, GUIStyle style) { }
+		public static void Label(Rect position, string text) { GUILayout.Label(text); }
+		public static void Label(Rect position, string text, GUIStyle style) { GUILayout.Label(text); }
 		public static void Box(Rect position, string text) { }
-		public static bool Button(Rect position, string text) { return GUILayout.pressed.Remove(text); }
-		public static bool Button(Rect position, string text, GUIStyle style) { return GUILayout.pressed.Remove(text); }
+		public static bool Button(Rect position, string text) { return GUILayout.Button(text); }
+		public static bool Button(Rect position, string text, GUIStyle style) { return GUILayout.Button(text); }
 	}
 
 	public static class GUILayout
 	{
 		internal static readonly HashSet<string> pressed = new HashSet<string>();
-		public static bool Button(string text, params GUILayoutOption[] options) { return pressed.Remove(text); }
-		public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) { return pressed.Remove(text); }
-		public static void Label(string text, params GUILayoutOption[] options) { }
+		internal static readonly List<string> shown = new List<string>();
+		public static bool Button(string text, params GUILayoutOption[] options) { shown.Add(text); return pressed.Remove(text); }
+		public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) { return Button(text); }
+		public static void Label(string text, params GUILayoutOption[] options) { shown.Add(text); }
 		public static void BeginArea(Rect screenRect) { }
 		public static void BeginArea(Rect screenRect, GUIStyle style) { }
 		public static void EndArea() { }
