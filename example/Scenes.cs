@@ -2,9 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The engine's part that the scene files play in the editor: the three scenes and the prefabs,
-/// built in code from the game's own classes with the fields its scripts read. Art and sounds are
-/// blank placeholders.
+/// The engine's part that the scene files play in the editor: the three scenes, the development
+/// scene Demo and the prefabs, built in code from the game's own classes with the fields its
+/// scripts read. Art and sounds are blank placeholders.
 /// </summary>
 public static class Scenes
 {
@@ -20,6 +20,7 @@ public static class Scenes
 		Host.RegisterScene("Splash", BuildSplash);
 		Host.RegisterScene("Loading", BuildLoading);
 		Host.RegisterScene("GameScene", BuildGameScene);
+		Host.RegisterScene("Demo", BuildDemo);
 		foreach (string aircraft in Aircraft)
 			Host.RegisterPrefab("Helicopter/" + aircraft, Host.Asset(() => Helicopter(aircraft)));
 		Host.RegisterPrefab("Missil", Host.Asset(Missile));
@@ -112,7 +113,12 @@ public static class Scenes
 	{
 		GameObject world = Obj("World");
 		Box(Obj("Ground", world), new Vector3(0, -5, 0), new Vector3(20000, 10, 20000));
-		Box(Obj("Water", world, new Vector3(80, 0, 0)), new Vector3(0, 0.15f, 0), new Vector3(120, 0.3f, 400));
+		GameObject water = Obj("Water", world, new Vector3(80, 0, 0));
+		Box(water, new Vector3(0, 0.15f, 0), new Vector3(120, 0.3f, 400));
+		Add<MirrorReflection>(water);
+		GameObject reflection = Obj("ReflectionCamera", water, new Vector3(0, -10, -150));
+		Add<Camera>(reflection);
+		Add<ReflectionCameraControl>(reflection);
 		GameObject[] helipads = new GameObject[Helipads.Length];
 		for (int i = 0; i < Helipads.Length; i++)
 		{
@@ -126,6 +132,7 @@ public static class Scenes
 		Add<MeshRenderer>(hideShadow);
 		AudioCity audioCity = Add<AudioCity>(Obj("AudioCity"));
 		audioCity.traffic = Add<AudioSource>(audioCity.gameObject);
+		Scenery(world);
 
 		GameObject menuCamera = Obj("MenuCamera", null, new Vector3(0, 5, -15));
 		Add<Camera>(menuCamera).depth = 1;
@@ -171,6 +178,15 @@ public static class Scenes
 		game.fuelIndicator = Sprite("FuelIndicator", menu);
 		game.lableAircraftName = Label("LabelAircraftName", menu);
 		game.labelWeaponIncluded = Label("LabelWeaponIncluded", menu, "Weapon included").gameObject;
+		Add<MissionDescription>(Label("LabelMissionDescription", menu).gameObject);
+		AutoScreenPosition logo = Add<AutoScreenPosition>(Sprite("MenuLogo", menu, "Logo").gameObject);
+		logo.currentCamera = menuCamera.GetComponent<Camera>();
+		logo.position = new Vector3(0.5f, 0.85f, 10);
+		Localization localization = Add<Localization>(Obj("Localization"));
+		localization.languages = new[] { new TextAsset { name = "English" }, new TextAsset { name = "Deutsch" }, new TextAsset { name = "Español" } };
+		GameObject languages = Obj("LanguageList", menu);
+		Add<UIPopupList>(languages);
+		Add<LanguageSelection>(languages);
 		game.nguiHUD = Host.Asset(Hud);
 		DeviceBackButton back = Add<DeviceBackButton>(Obj("DeviceBackButton"));
 		back.action = DeviceBackButton.Action.custom;
@@ -205,6 +221,113 @@ public static class Scenes
 		Button("OfferWatchVideo", offer.offerPanel, offer, "WhatchVideo");
 		Button("OfferClose", offer.offerPanel, offer, "OnCloseButtonClicked");
 		offer.offerPanel.SetActive(false);
+	}
+
+	/// <summary>Traffic and scenery beside the airport: two roads with their cars, a boat, a building shown
+	/// only near the flight, blinking and bouncing props, the lights and the editor's helpers.</summary>
+	static void Scenery(GameObject world)
+	{
+		// The cars' road: its waypoints stand above the ground until SetPointHeight snaps them onto it.
+		GameObject road = Obj("Road", world, new Vector3(-60, 0, 0));
+		NPCPath path = Add<NPCPath>(road);
+		Add<SetPointHeight>(road).groundOffset = 0.5f;
+		Vector3[] corners = { new Vector3(0, 20, -50), new Vector3(0, 20, 50), new Vector3(-30, 20, 50), new Vector3(-30, 20, -50) };
+		for (int i = 0; i < corners.Length; i++)
+		{
+			GameObject point = Obj("WayPoint_" + (i + 1), road, corners[i]);
+			Add<MeshRenderer>(point);
+			Add<WayPoint>(point);
+		}
+		GameObject car = Obj("Car", world, new Vector3(-60, 0.5f, -50));
+		NPCPathFollow follow = Add<NPCPathFollow>(car);
+		follow.npcPath = path;
+		follow.pathType = NPCPathFollow.PathType.loop;
+		follow.speed = 10;
+		follow.smooth = true;
+		follow.rotationSpeed = 10;
+		follow.wayPointArrivedDistance = 2;
+		follow.autostartPath = true;
+		follow.eventTarget = car;
+		follow.eventTargetFuncstion = "StartPath";
+		GameObject body = Obj("CarBody", car);
+		Add<MeshRenderer>(body).materials = new[] { Mat("CarPaint"), Mat("CarGlass") };
+		RandomCarMaterial paint = Add<RandomCarMaterial>(car);
+		paint.mainCar = body;
+		paint.materials = new[] { Mat("CarRed"), Mat("CarBlue"), Mat("CarYellow") };
+		Add<CarHideWhenFar>(car);
+
+		// The buses' road, with the editor's helpers ticked as the designer leaves them.
+		GameObject traffic = Obj("Traffic", world, new Vector3(-150, 0, 0));
+		PathMoveController buses = Add<PathMoveController>(traffic);
+		buses.groundOffset = 0.5f;
+		buses.qtde = 2;
+		buses.speed = 0.3f;
+		buses.turningSpeed = 0.1f;
+		buses.objsToMove = new[] { Host.Asset(() =>
+		{
+			GameObject bus = Obj("Bus");
+			Add<PathToMove>(bus);
+			Add<MeshRenderer>(bus).material = Mat("Bus");
+			return bus;
+		}) };
+		DrawPath draw = Add<DrawPath>(traffic);
+		draw.pathName = traffic.name;
+		for (int i = 0; i < 6; i++)
+		{
+			GameObject point = Obj("TrafficPoint", traffic, new Vector3(i < 3 ? 0 : -40, 30, i < 3 ? i * 60 - 60 : 60 - (i - 3) * 60));
+			Add<MeshRenderer>(point);
+			Add<PathPoint>(point);
+			draw.path.Add(point.transform);
+		}
+		Add<RenamePoints>(traffic).executar = true;
+		Add<FindBoxColider>(traffic).executar = true;
+		GameObject lamp = Obj("StreetLamp-mc", world, new Vector3(-120, 4, 0));
+		Add<MeshRenderer>(lamp).material = Mat("LampLight");
+		Add<EnableRandom>(lamp);
+
+		GameObject boat = Obj("Boat", world, new Vector3(80, 0.5f, 100));
+		Add<Boat>(boat);
+		Add<MeshRenderer>(Obj("Hull", boat)).material = Mat("Hull");
+
+		// Hidden at start; shown while the flight's ColisorTrigger touches its trigger.
+		GameObject building = Obj("Building", world, new Vector3(0, 0, 530));
+		Add<MeshRenderer>(building).material = Mat("Wall");
+		Add<MeshRenderer>(Obj("Roof", building, new Vector3(0, 40, 0))).material = Mat("Roof");
+		Box(building, new Vector3(0, 20, 0), new Vector3(30, 40, 30)).isTrigger = true;
+		Add<ObjectHideWhenFar>(building);
+		GameObject trigger = Obj("ObjectsTrigger", world);
+		Add<SphereCollider>(trigger).isTrigger = true;
+		Add<Rigidbody>(trigger).isKinematic = true;
+		Add<ColisorTrigger>(trigger);
+
+		GameObject bar = Obj("Bar", world, new Vector3(30, 0, -30));
+		Add<MeshRenderer>(bar).material = Mat("Bar");
+		Add<RandomBar>(bar).scaleAxis = new Vector3(0, 2, 0);
+		CalculateBezier curve = Add<CalculateBezier>(Obj("Bezier", world, new Vector3(0, 10, 0)));
+		curve.start = Obj("BezierStart", curve.gameObject).transform;
+		curve.handle1 = Obj("BezierHandle1", curve.gameObject, new Vector3(0, 10, 0)).transform;
+		curve.handle2 = Obj("BezierHandle2", curve.gameObject, new Vector3(10, 10, 0)).transform;
+		curve.end = Obj("BezierEnd", curve.gameObject, new Vector3(10, 0, 0)).transform;
+
+		GameSceneShadowController lights = Add<GameSceneShadowController>(Obj("Lights", world));
+		lights.shadowLight = Add<Light>(Obj("ShadowLight", lights.gameObject));
+		lights.fastLight = Add<Light>(Obj("FastLight", lights.gameObject));
+		lights.shadowLight.type = lights.fastLight.type = LightType.Directional;
+		Add<MeshRenderer>(Obj("Shadow", boat)).material = Mat("BlobShadow");
+		Add<ListMaterialType>(Obj("MaterialList", world)).materialList = new[] { Mat("Wall"), new Material(Shader.Find("Transparent/Cutout/Diffuse")) { name = "Fence" }, new Material(Shader.Find("Nature/Leaves")) { name = "Oak" } };
+	}
+
+	/// <summary>The development scene: the ad test panel, two cameras switched with C, the free one flown with the keys and the mouse.</summary>
+	static void BuildDemo()
+	{
+		Add<TGAdsTestGUI>(Obj("AdsTestGUI"));
+		GameObject free = Obj("FreeCamera", null, new Vector3(0, 20, -50));
+		Add<Camera>(free);
+		Add<TempCameraMove>(free);
+		Add<MouseLook>(free);
+		GameObject overview = Obj("OverviewCamera", null, new Vector3(0, 200, 0));
+		Add<Camera>(overview).enabled = false;
+		Add<CameraSwitcerForDemoScene>(Obj("CameraSwitcher")).Cameras = new[] { free, overview };
 	}
 
 	/// <summary>The menu camera's "Aircraft" sequence: an orbit, a front view and a slow side pass.</summary>
@@ -271,6 +394,10 @@ public static class Scenes
 		throttleController.areaOneEngine = Obj("ThrottleSlider", throttle);
 		Add<UISlider>(throttleController.areaOneEngine).onChange.Add(new EventDelegate(throttleController, "onValueChange"));
 		throttleController.colorBar = Sprite("ThrottleBar", throttle, "Bar");
+		FlapsController flaps = Add<FlapsController>(Obj("Flaps", hud));
+		flaps.slider = Add<UISlider>(flaps.gameObject);
+		flaps.slider.numberOfSteps = 5;
+		flaps.slider.onChange.Add(new EventDelegate(flaps, "OnValueChange"));
 
 		GameObject stick = Obj("StickPad", hud);
 		JoystickManche manche = Add<JoystickManche>(stick);
@@ -290,6 +417,7 @@ public static class Scenes
 		mapCamera.orthographic = true;
 		mapCamera.orthographicSize = 200;
 		Add<CameraSquareSize>(minimapCamera);
+		Add<GPSDistance>(Label("GPSLabel", minimapCamera).gameObject).camera = mapCamera;
 		GameObject minimapSize = Obj("MinimapSize", hud);
 		FullScreenController fullScreen = Add<FullScreenController>(minimapSize);
 		fullScreen.joypadFireButton = Pad("MinimapSizeButton", minimapSize, new Rect(10, 260, 40, 40));
@@ -321,6 +449,8 @@ public static class Scenes
 		GameObject terrain = Obj("MapTerrain", minimap);
 		terrain.transform.localScale = new Vector3(2, 2, 1);
 		KeepScale targetPin = Add<KeepScale>(Sprite("TargetPin", terrain, "Target").gameObject);
+		GameObject marker = Obj("TargetMarker", targetPin.gameObject);
+		Add<BlinkTarget>(marker).tex = Add<UITexture>(marker);
 		for (int i = 0; i < 2; i++)
 		{
 			GameObject button = Obj(i == 0 ? "ButtonZoomIn" : "ButtonZoomOut", minimap);
@@ -368,6 +498,7 @@ public static class Scenes
 		tip.cam = Add<Camera>(tipCamera);
 		tip.cam.orthographic = true;
 		tip.cam.depth = 2;
+		Add<CameraResize>(tipCamera).cameraSize = 5;
 		tip.text = Add<TextMesh>(Obj("TipText", tip.gameObject));
 		Add<MeshRenderer>(tip.text.gameObject);
 		tip.tipBar = Obj("TipBar", tip.gameObject);
@@ -384,6 +515,8 @@ public static class Scenes
 		Add<UIButton>(fire).onClick.Add(new EventDelegate(fireButton, "onclick"));
 		Add<RudderLeft>(Sprite("RudderLeft", hud, "RudderLeft").gameObject);
 		Add<RudderRight>(Sprite("RudderRight", hud, "RudderRight").gameObject);
+		SkipToEndMission skip = Add<SkipToEndMission>(Obj("SkipToEnd", hud));
+		Button("ButtonSkip", skip.gameObject, skip, "warp");
 		return hud;
 	}
 
@@ -407,6 +540,9 @@ public static class Scenes
 		turn.pointer = Obj("TurnBall", turn.gameObject);
 		turn.maxMovementPointer = 10;
 		Add<RPMScript>(Obj("RPM", panel));
+		RMPEngine rpmBar = Add<RMPEngine>(Sprite("RPMBar", panel, "Bar").gameObject);
+		rpmBar.axisScale = new Vector3(1, 0, 0);
+		rpmBar.maxScale = 20;
 		InfosOnCockpit infos = Add<InfosOnCockpit>(Obj("CockpitInfo", panel));
 		infos.lblInfoSpeed = Label("LabelSpeed", infos.gameObject);
 		infos.lblInfoAltitude = Label("LabelAlt", infos.gameObject);
@@ -430,8 +566,9 @@ public static class Scenes
 		Box(heli, new Vector3(0, 1, 0), new Vector3(4, 2, 8));
 		GameObject model = Obj("Model", heli);
 		Add<MeshRenderer>(model).material = Mat(name + "_Body");
-		Add<Aircraft>(heli);
+		Aircraft aircraft = Add<Aircraft>(heli);
 		ChopperController chopper = Add<ChopperController>(heli);
+		aircraft.chopper = chopper;
 		chopper.COM = Obj("COM", heli, new Vector3(0, 0.5f, 0)).transform;
 		chopper.MainPropeller = Obj("MainPropeller", model, new Vector3(0, 2.5f, 0));
 		chopper.TailPropeller = Obj("TailPropeller", model, new Vector3(0, 1.5f, -6));
@@ -459,9 +596,33 @@ public static class Scenes
 
 		CockpitEnable cockpit = Add<CockpitEnable>(heli);
 		cockpit.listEnable = new[] { Obj("CockpitDetails", model) };
+		Add<Joystick>(cockpit.listEnable[0]).JoystickPaddle = Obj("JoystickPaddle", cockpit.listEnable[0], new Vector3(0, 0.5f, 1));
 		cockpit.listEnable[0].SetActive(false);
 		cockpit.listDisable = new[] { Obj("ExteriorCanopy", model) };
-		Add<AircraftCamera>(FlightCamera("ChaseCamera", heli, new Vector3(0, 4, -16)));
+
+		// The chase view hangs on a pivot that a drag turns around the helicopter; the touch area behind
+		// the view is what its ray must reach.
+		TouchRotateCamera touch = Add<TouchRotateCamera>(heli);
+		touch.cameraPivot = Obj("CameraPivot", heli);
+		GameObject chase = FlightCamera("ChaseCamera", touch.cameraPivot, new Vector3(0, 4, -16));
+		Add<AircraftCamera>(chase);
+		Add<CameraForLens>(chase);
+		touch.currentCamera = chase.GetComponent<Camera>();
+		touch.activeArea = Obj("TouchArea", touch.cameraPivot, new Vector3(0, 5, -20));
+		Box(touch.activeArea, Vector3.zero, new Vector3(4, 12, 2)).isTrigger = true;
+		touch.rotationSpeed = 300;
+		touch.verticalSpeed = 30;
+		touch.minY = 1;
+		touch.maxY = 10;
+		GameObject beacon = Obj("Beacon", model, new Vector3(0, 1, 4));
+		Add<CorrectLens>(beacon);
+		GameObject beaconLight = Obj("BeaconLight", beacon);
+		Add<Light>(beaconLight);
+		Add<LensFlare>(beaconLight);
+		CorrectLensOnAircraft flare = Add<CorrectLensOnAircraft>(beaconLight);
+		flare.flareBig = new Flare { name = "FlareBig" };
+		flare.flareSmall = new Flare { name = "FlareSmall" };
+		flare.changeFlare = true;
 		Add<CockpitCam>(FlightCamera("CockpitCamera", heli, new Vector3(0, 1.5f, 1.5f)));
 		Add<OrbitCam>(FlightCamera("OrbitCamera", heli, new Vector3(0, 6, -20)));
 

@@ -7,12 +7,12 @@ public class BlinkTarget : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-
+		BlinkOn();
 	}
 
 	/// <summary>
-	/// Each half schedules the other, so once either is called the texture cycles every second:
-	/// 0.75 s on, 0.25 s off.
+	/// Each half schedules the other, so from Start the texture cycles every second: 0.75 s on,
+	/// 0.25 s off.
 	/// </summary>
 	void BlinkOn() {
 		Invoke("BlinkOff", timeOn);

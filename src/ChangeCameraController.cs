@@ -2,13 +2,15 @@ using UnityEngine;
 
 /// <summary>
 /// On the gameplay camera: keeps the flight's views (the AircraftCameras of the helicopter) and
-/// shows one at a time. The gameplay camera rides on the helicopter, so its audio listener
-/// follows it; GameController unparents it when the flight ends.
+/// shows one at a time, handing the one that is on to TouchRotateCamera. The gameplay camera rides
+/// on the helicopter, so its audio listener follows it, and so does the ColisorTrigger that shows
+/// the objects within objectsRadius; GameController unparents it when the flight ends.
 /// </summary>
 public class ChangeCameraController : MonoBehaviour {
 
 	public AircraftCamera[] listOfCameras = new AircraftCamera[0];
 	public int currentCamera;
+	public float objectsRadius = 500f;
 
 	private static ChangeCameraController instance;
 
@@ -49,6 +51,11 @@ public class ChangeCameraController : MonoBehaviour {
 
 		transform.parent = aircraft.transform;
 		transform.localPosition = Vector3.zero;
+		ColisorTrigger trigger = FindObjectOfType<ColisorTrigger>();
+		if(trigger != null)
+		{
+			trigger.changeObjectToFollow(gameObject, objectsRadius);
+		}
 		setCurrentCamera(0);
 	}
 
@@ -58,6 +65,10 @@ public class ChangeCameraController : MonoBehaviour {
 		for(int i = 0; i < listOfCameras.Length; i++)
 		{
 			listOfCameras[i].SetCameraActive(i == index);
+		}
+		if(listOfCameras.Length > 0 && FindObjectOfType<TouchRotateCamera>() != null)
+		{
+			TouchRotateCamera.SetCamera(listOfCameras[index].camera);
 		}
 	}
 

@@ -104,7 +104,7 @@ public class AdTests
 	public void The_ad_test_panel_shows_each_networks_ads_and_each_wrapper_pauses_resumes_and_rewards_as_its_sdk_reports()
 	{
 		Play.Boot();
-		Scenes.Obj("AdsTestGUI").AddComponent<TGAdsTestGUI>();
+		Play.Do("load Demo");
 		foreach (string ad in new[] { "[UNITYADS] - INTERSTITIAL", "[CHARTBOOST] - INTERSTITIAL", "[ADCOLONY] - INTERSTITIAL", "[HEYZAP] - INTERSTITIAL", "[HEYZAP] - VIDEO",
 			"[ADMOB] - INTERSTITIAL", "[MOPUB] - INTERSTITIAL", "[UNITYADS] - REWARDED", "[CHARTBOOST] - REWARDED", "[ADCOLONY] - REWARDED", "[HEYZAP] - REWARDED" })
 		{
@@ -121,13 +121,14 @@ public class AdTests
 		Ads.Paused(false);
 		Play.Do("gui [APPLOVIN] - REWARDED", "wait 1", "gui [PELROVEX] - INTERSTITIAL", "wait 1", "gui [PELROVEX] - REWARDED", "wait 1");
 		Assert.Equal(6, PelroVex.GetRewardCount());
+		Assert.Contains("  gui RECEIVED REWARDED COMPLETED", Play.Show());
 		Assert.Equal(1, Ads.Count(mark, "APPLOVIN HIDDENINTER"));
-		Assert.Equal(1, Ads.Count(mark, "event GameScene / ShowInterstitial / "));
-		Assert.Equal(1, Ads.Count(mark, "event GameScene / ShowRewarded / "));
+		Assert.Equal(1, Ads.Count(mark, "event Demo / ShowInterstitial / "));
+		Assert.Equal(1, Ads.Count(mark, "event Demo / ShowRewarded / "));
 		Assert.Equal(6, Ads.Count(0, "event Refuel / Rewarded finished"));
 
 		Play.Do("gui [ADMOB] - BANNER", "gui [ADMOB] - SMART", "gui [APPLOVIN] - BANNER", "gui [MOPUB] - BANNER", "gui [PELROVEX] - BANNER");
-		foreach (string shown in new[] { "show banner test-admob-banner", "show banner test-admob-smart", "AppLovin stand-in: ShowAd", "MoPub stand-in: showBanner True", "event GameScene / ShowBanner / " })
+		foreach (string shown in new[] { "show banner test-admob-banner", "show banner test-admob-smart", "AppLovin stand-in: ShowAd", "MoPub stand-in: showBanner True", "event Demo / ShowBanner / " })
 			Assert.True(Ads.Count(mark, shown) > 0, shown);
 		Assert.Empty(Host.Errors);
 	}

@@ -22,6 +22,8 @@ public class CameraTests
 		Assert.Equal(new[] { false, true, false }, Views());
 		Assert.True(details.activeSelf);
 		Assert.False(canopy.activeSelf);
+		Play.Do("axis Mouse X 2", "wait 0.5", "axis Mouse X 0");
+		Assert.InRange(Mathf.DeltaAngle(0, details.transform.Find("JoystickPaddle").localEulerAngles.z), -10, -8);
 		Play.Do("send ButtonChangeCamera OnClick", "wait 0.5");
 		Assert.Equal(new[] { false, false, true }, Views());
 		Assert.False(details.activeSelf);
@@ -43,12 +45,11 @@ public class CameraTests
 		Play.Boot();
 		Play.FlyNow();
 		Camera map = Cam("MinimapCamera");
-		GPSDistance corner = Scenes.Obj("GPSLabel", map.gameObject).AddComponent<GPSDistance>();
-		corner.camera = map;
+		Transform corner = Play.Obj("GPSLabel").transform;
 		Rect button = Play.Obj("MinimapSizeButton").GetComponent<GUITexture>().pixelInset;
 		Play.Do("wait 0.1");
 		Assert.Equal(new Rect(0, 0, 0.3f * 720 / 1280, 0.3f), map.rect);
-		Assert.Equal(new Vector3(-200, 0, 200), corner.transform.localPosition);
+		Assert.Equal(new Vector3(-200, 0, 200), corner.localPosition);
 
 		foreach (string pad in new[] { "MinimapSizeButton", "MinimapZoomButton" })
 		{
@@ -56,7 +57,7 @@ public class CameraTests
 			Assert.Equal(0.6f, map.rect.height, 5);
 			Assert.Equal(0.6f * 720 / 1280, map.rect.width, 5);
 			Assert.Equal(400, map.orthographicSize);
-			Assert.Equal(new Vector3(-400, 0, 400), corner.transform.localPosition);
+			Assert.Equal(new Vector3(-400, 0, 400), corner.localPosition);
 			Tap(pad);
 			Assert.Equal(0.3f, map.rect.height, 5);
 			Assert.Equal(200, map.orthographicSize);
@@ -127,47 +128,51 @@ public class CameraTests
 	}
 
 	[Fact]
-	public void Demo_scene_cameras_turn_from_the_mouse_and_the_keys()
+	public void A_drag_turns_the_view_that_is_on_around_the_helicopter_within_its_height_limits()
 	{
 		Play.Boot();
-		GameObject rig = Scenes.Obj("DemoRig", null, new Vector3(0, 50, 500));
-		TouchRotateCamera touch = rig.AddComponent<TouchRotateCamera>();
-		touch.cameraPivot = rig;
-		touch.activeArea = rig;
-		rig.AddComponent<BoxCollider>();
-		touch.currentCamera = Scenes.Obj("TouchCamera", rig, new Vector3(0, 0, -10)).AddComponent<Camera>();
-		touch.rotationSpeed = 600;
-		touch.verticalSpeed = 60;
-		touch.maxY = 3;
-		touch.minY = -3;
-		MouseLook look = Scenes.Obj("LookCamera").AddComponent<MouseLook>();
-		TempCameraMove free = Scenes.Obj("FreeCamera").AddComponent<TempCameraMove>();
-		CameraSwitcerForDemoScene switcher = Scenes.Obj("Switcher").AddComponent<CameraSwitcerForDemoScene>();
-		switcher.Cameras = new[] { Scenes.Obj("DemoCamera0"), Scenes.Obj("DemoCamera1") };
-		switcher.Cameras[0].AddComponent<Camera>();
-		switcher.Cameras[1].AddComponent<Camera>().enabled = false;
-
-		Play.Do("axis Mouse X 0", "axis Mouse Y 0", "mouse 600 300 down", "mouse 700 300 move", "mouse 800 300 move", "mouse 900 300 move");
-		Assert.InRange(Mathf.DeltaAngle(0, rig.transform.eulerAngles.y), 35, 45);
-		Play.Do("mouse 900 400 move", "mouse 900 500 move", "mouse 900 600 move", "mouse 900 700 move", "mouse 900 700 up");
+		Play.FlyNow();
+		TouchRotateCamera touch = Play.Helicopter.GetComponent<TouchRotateCamera>();
+		Transform pivot = touch.cameraPivot.transform, chase = Cam("ChaseCamera").transform;
+		Assert.Same(chase.camera, touch.currentCamera);
+		Play.Do("mouse 600 300 down", "mouse 700 300 move", "mouse 800 300 move", "mouse 900 300 move");
+		Assert.InRange(Mathf.DeltaAngle(0, pivot.localEulerAngles.y), 15, 20);
+		for (int y = 400; y <= 2400; y += 100)
+			Play.Do("mouse 900 " + y + " move");
+		Play.Do("mouse 900 2400 up");
 		Assert.False(TouchRotateCamera.rotatingCamera);
-		Assert.Equal(3, touch.currentCamera.transform.localPosition.y, 3);
-		LooksAt(touch.currentCamera.transform, rig.transform.position);
+		Assert.Equal(10, chase.localPosition.y, 3);
+		LooksAt(chase, pivot.position);
 
+		Play.Do("send ButtonChangeCamera OnClick");
+		Assert.Same(Cam("CockpitCamera"), touch.currentCamera);
+		Play.Do("send ButtonChangeCamera OnClick");
+		Assert.Same(Cam("OrbitCamera"), touch.currentCamera);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void The_demo_scene_switches_its_cameras_with_c_and_flies_the_free_one_with_the_keys_and_the_mouse()
+	{
+		Play.Boot();
+		Play.Do("load Demo", "axis Mouse X 0", "axis Mouse Y 0");
+		Transform free = Play.Obj("FreeCamera").transform;
+		Vector3 start = free.position;
 		Play.Do("axis Mouse X 0.1", "axis Mouse X 0", "axis Mouse Y 1", "wait 0.2", "axis Mouse Y 0");
-		Assert.Equal(1.5f, look.transform.localEulerAngles.y, 3);
-		Assert.Equal(300, look.transform.localEulerAngles.x, 3);
+		Assert.Equal(1.5f, free.localEulerAngles.y, 3);
+		Assert.Equal(300, free.localEulerAngles.x, 3);
 
 		Play.Do("hold w", "wait 0.5", "release w", "hold right", "wait 0.5", "release right");
-		Assert.Equal(200 * 31 / 60f, free.transform.position.z, 2);
-		Assert.Equal(40 * 31 / 60f, free.transform.eulerAngles.y, 2);
+		Assert.Equal(200 * 31 / 60f, Vector3.Distance(start, free.position), 2);
+		Assert.Equal(1.5f + 40 * 31 / 60f, free.eulerAngles.y, 2);
 
+		Camera overview = Cam("OverviewCamera");
 		Play.Do("press c");
-		Assert.False(switcher.Cameras[0].camera.enabled);
-		Assert.True(switcher.Cameras[1].camera.enabled);
+		Assert.False(free.camera.enabled);
+		Assert.True(overview.enabled);
 		Play.Do("wait 0.1", "press c");
-		Assert.True(switcher.Cameras[0].camera.enabled);
-		Assert.False(switcher.Cameras[1].camera.enabled);
+		Assert.True(free.camera.enabled);
+		Assert.False(overview.enabled);
 		Assert.Empty(Host.Errors);
 	}
 
@@ -179,6 +184,7 @@ public class CameraTests
 		Play.Do("wait 5");
 		foreach (Camera c in Object.FindObjectsOfType<Camera>())
 			Assert.Equal(2100, c.farClipPlane);
+		Assert.Same(MirrorReflection.m_ReflectionTexture, Cam("ReflectionCamera").targetTexture);
 		Assert.Equal(1000, RenderSettings.fogStartDistance);
 
 		Camera chase = Cam("ChaseCamera");
@@ -189,7 +195,6 @@ public class CameraTests
 		Camera ortho = Scenes.Obj("OrthoCamera").AddComponent<Camera>();
 		ortho.orthographic = true;
 		ortho.gameObject.AddComponent<CameraResize>().cameraSize = 3;
-		chase.gameObject.AddComponent<CameraForLens>();
 		GameObject light = Scenes.Obj("RunwayLight", null, chase.transform.position + chase.transform.forward * 36);
 		CorrectLens lens = light.AddComponent<CorrectLens>();
 		GameObject glow = Scenes.Obj("Glow", light);

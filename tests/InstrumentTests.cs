@@ -33,6 +33,7 @@ public class InstrumentTests
 		Angle(-roll / 2, T("TurnAircraft").localEulerAngles.y, 1);
 		Assert.Equal(roll / 45 * 10, T("TurnBall").localPosition.x, 0.3);
 		Angle(chopper.PropellerRPM * 360 / chopper.maxRPM / 1.8f, T("RPM").localEulerAngles.y, 0.01f);
+		Assert.Equal(1 + chopper.PropellerRPM / chopper.maxRPM * 20, T("RPMBar").localScale.x, 1);
 
 		Match speed = Regex.Match(Play.Obj("LabelSpeed").GetComponent<UILabel>().text, @"^(\d+)mph/ (\d+)kmh$");
 		float kmh = heli.GetComponent<Aircraft>().GetAirspeedKnots() * 1.852f;
@@ -75,6 +76,12 @@ public class InstrumentTests
 	{
 		Play.Boot();
 		Play.FlyNow();
+		UITexture marker = Play.Obj("TargetMarker").GetComponent<UITexture>();
+		Assert.True(marker.enabled);
+		Play.Do("wait 0.3");
+		Assert.False(marker.enabled);
+		Play.Do("wait 0.5");
+		Assert.True(marker.enabled);
 		Transform terrain = T("MapTerrain"), pin = T("TargetPin");
 		for (int i = 0; i < 12; i++)
 			Play.Do("send ButtonZoomIn OnClick");

@@ -145,37 +145,25 @@ public class SceneryTests
 	}
 
 	[Fact]
-	public void Cars_and_objects_far_from_the_helicopter_or_out_of_the_trigger_are_hidden()
+	public void The_building_shows_only_near_the_flight_and_the_car_hides_when_the_helicopter_is_far()
 	{
 		Play.Boot();
-		CarHideWhenFar near = Add<CarHideWhenFar>("NearCar", new Vector3(0, 0, 300));
-		CarHideWhenFar far = Add<CarHideWhenFar>("FarCar", new Vector3(0, 0, 1500));
-		foreach (CarHideWhenFar car in new[] { near, far })
-			Add<MeshRenderer>("Body", car.transform.position, car.gameObject);
-		ObjectHideWhenFar house = Add<ObjectHideWhenFar>("House", new Vector3(0, 0, 500));
-		house.gameObject.AddComponent<MeshRenderer>();
-		house.gameObject.AddComponent<BoxCollider>().isTrigger = true;
-		MeshRenderer roof = Add<MeshRenderer>("Roof", house.transform.position, house.gameObject);
-		ColisorTrigger trigger = Add<ColisorTrigger>("Trigger");
-		trigger.gameObject.AddComponent<SphereCollider>().isTrigger = true;
-		trigger.gameObject.AddComponent<Rigidbody>().isKinematic = true;
-		Host.Frame();
-		Assert.False(roof.enabled || house.renderer.enabled);
+		MeshRenderer[] building = Play.Obj("Building").GetComponentsInChildren<MeshRenderer>();
+		MeshRenderer car = Play.Obj("CarBody").GetComponent<MeshRenderer>();
+		Assert.All(building, r => Assert.False(r.enabled));
 
 		Play.FlyNow();
-		trigger.changeObjectToFollow(Play.Helicopter, 50);
+		Assert.All(building, r => Assert.False(r.enabled));
+		Play.Helicopter.transform.position += new Vector3(0, 0, 40);
+		Play.Do("wait 0.2");
+		Assert.All(building, r => Assert.True(r.enabled));
+		Assert.True(car.enabled);
+
+		Play.Do("send ButtonSkip OnClick");
+		Assert.InRange(Vector3.Distance(new Vector3(-1599.061f, 227, -10061.241f), Play.Helicopter.transform.position), 0, 0.5f);
 		Play.Do("wait 2");
-		Assert.True(near.GetComponentInChildren<MeshRenderer>().enabled);
-		Assert.False(far.GetComponentInChildren<MeshRenderer>().enabled);
-		Assert.False(roof.enabled);
-		trigger.changeObjectToFollow(house.gameObject, 50);
-		Play.Do("wait 1.2");
-		Assert.True(roof.enabled && house.renderer.enabled);
-		trigger.changeObjectToFollow(Play.Helicopter, 50);
-		far.transform.position = new Vector3(0, 0, 200);
-		Play.Do("wait 2");
-		Assert.False(roof.enabled || house.renderer.enabled);
-		Assert.True(far.GetComponentInChildren<MeshRenderer>().enabled);
+		Assert.All(building, r => Assert.False(r.enabled));
+		Assert.False(car.enabled);
 		Assert.Empty(Host.Errors);
 	}
 
@@ -277,10 +265,8 @@ public class SceneryTests
 		draw.pathName = "Route";
 		draw.showPath = true;
 		rename.executar = true;
-		Add<FindBoxColider>("Finder").executar = true;
-		GameObject house = Add<MeshRenderer>("House-mc").gameObject, kept = Add<MeshRenderer>("-mcShed").gameObject;
-		ListMaterialType list = Add<ListMaterialType>("Materials");
-		list.materialList = new[] { new Material(Shader.Find("Transparent/Cutout/Diffuse")) { name = "Fence" }, new Material(Shader.Find("Nature/Leaves")) { name = "Oak" }, new Material(Shader.Find("Diffuse")) { name = "Wall" } };
+		GameObject kept = Add<MeshRenderer>("-mcShed").gameObject;
+		Play.Find<FindBoxColider>().executar = true;
 		CalculateBezier curve = Add<CalculateBezier>("Curve");
 		curve.start = Scenes.Obj("Start").transform;
 		curve.handle1 = Scenes.Obj("Handle1", null, new Vector3(0, 10, 0)).transform;
@@ -292,7 +278,8 @@ public class SceneryTests
 		Assert.False(rename.executar);
 		rename.SendMessage("OnDrawGizmos");
 		Assert.Equal(Children(rename), draw.path);
-		Assert.Equal(new[] { "House", "-mcShed" }, new[] { house.name, kept.name });
+		Assert.Equal("-mcShed", kept.name);
+		Assert.NotNull(Play.Obj("StreetLamp"));
 		Assert.Contains("Added: 0 No Added: 0", Play.Log);
 		Assert.Equal(new[] { "Fence", "Oak" }, Play.Log.FindAll(l => l.StartsWith("material ")).ConvertAll(l => l.Substring(l.IndexOf("--> ") + 4)));
 		Assert.Equal(new Vector3(5, 7.5f, 0), CalculateBezier.CalculateBezierPoint(0.5f, curve.start.position, curve.handle1.position, curve.handle2.position, curve.end.position));

@@ -135,12 +135,9 @@ public class TouchTests
 	public void Flaps_slider_steps_and_the_throttle_slider_takes_a_forced_input()
 	{
 		Aircraft aircraft = Flight(false);
-		FlapsController flaps = Scenes.Obj("Flaps").AddComponent<FlapsController>();
-		flaps.slider = flaps.gameObject.AddComponent<UISlider>();
-		flaps.slider.onChange.Add(new EventDelegate(flaps, "OnValueChange"));
-		FlapsController.SetNumberOfFlaps(5);
-		FlapsController.SetFlapPosition(2);
-		Assert.Equal(0.5f, flaps.slider.value);
+		UISlider flaps = Play.Obj("Flaps").GetComponent<UISlider>();
+		Play.Do("send Flaps set_value 0.6");
+		Assert.Equal(0.5f, flaps.value);
 		Assert.Equal(2, FlapsController.GetFlapPosition());
 		Assert.Equal(2, JoystickController.hitCount);
 		FlapsController.SetFlapPosition(4);
