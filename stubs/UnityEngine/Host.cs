@@ -321,23 +321,26 @@ namespace UnityEngine
 		static void Render()
 		{
 			foreach (Camera camera in Camera.allCameras)
-				foreach (string message in new[] { "OnPreRender", "OnPostRender" })
-					foreach (Component c in camera.gameObject.components.ToArray())
-						if (c is MonoBehaviour && c.started && Live(c))
-							Call(c, message, null);
+			{
+				Tell(camera.gameObject, "OnPreRender");
+				Tell(camera.gameObject, "OnPostRender");
+			}
 		}
 
 		/// <summary>Sends a per-frame message to every live script that has started.</summary>
 		static void Broadcast(string message)
 		{
 			foreach (GameObject go in scene.ToArray())
-			{
-				if (go.destroyed || !go.activeInHierarchy)
-					continue;
-				foreach (Component c in go.components.ToArray())
-					if (c is MonoBehaviour && c.started && Live(c))
-						Call(c, message, null);
-			}
+				if (!go.destroyed && go.activeInHierarchy)
+					Tell(go, message);
+		}
+
+		/// <summary>Sends a per-frame message to the object's live scripts that have started.</summary>
+		static void Tell(GameObject go, string message)
+		{
+			foreach (Component c in go.components.ToArray())
+				if (c is MonoBehaviour && c.started && Live(c))
+					Call(c, message, null);
 		}
 
 		internal static MethodInfo FindMethod(Type type, string name)
