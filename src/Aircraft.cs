@@ -36,7 +36,7 @@ public class Aircraft : MonoBehaviour {
 		if (this.gameObject.GetComponent<Rigidbody>() != null)
 		{
 			// Vertical velocity is left out, so climbing or sinking does not add to the airspeed.
-			return new Vector3(GetComponent<Rigidbody>().velocity.x, 0, GetComponent<Rigidbody>().velocity.z).magnitude;
+			return new Vector3(GetComponent<Rigidbody>().velocity.x, 0, GetComponent<Rigidbody>().velocity.z).magnitude * Conversions.MeterPerSecondToKnots;
 		}
 		return 0f;
 	}

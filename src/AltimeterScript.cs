@@ -38,7 +38,7 @@ public class AltimeterScript : MonoBehaviour
 	{
         if(aviao)
         {
-            y = aviao.getAltitude();
+            y = aviao.getAltitude() * Conversions.MetersToFeet;
 
             // Subtracts a runway offset held in metres, so it is converted to feet first; negative
             // results clamp to zero below.

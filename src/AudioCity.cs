@@ -12,8 +12,8 @@ public class AudioCity : MonoBehaviour
 	{
 		float maximumTrafficVolume = 1f;
 		float maximumTrafficAltitude = 300f;
-		// Example: at 150 m the ratio is 0.5, so the volume is (1 − 0.5) × 0.8 = 0.4. At 300 m and
-		// above it is 0, and below 100 m it is 0.8.
+		// Example: at 150 ft the ratio is 0.5, so the volume is (1 − 0.5) × 0.8 = 0.4. At 300 ft and
+		// above it is 0, and below 100 ft it is 0.8.
 		float mixedVolumeTraffic = AltimeterScript.y / maximumTrafficAltitude;
 		mixedVolumeTraffic = mixedVolumeTraffic > 1 ? 1 : mixedVolumeTraffic;
 		float volumeResultForTraffic = mixedVolumeTraffic * maximumTrafficVolume;

@@ -20,7 +20,7 @@ public class ExhaustGasses : MonoBehaviour {
 	void Update () {
 		motorInput = chopperScript.motorInput;
 		
-		// Both arrays must be assigned and non-empty, or neither set of emitters is updated.
+		// With the engine running, both arrays must be non-empty, or neither set of emitters is updated.
 		if (chopperScript.engineRunning && normalExhaustGas.Length > 0 && heavyExhaustGas.Length > 0) {
 			for (int index = 0; index < normalExhaustGas.Length; index++) {
 				// At exactly 0.25 throttle neither set emits, and above speed 15 both stop.
@@ -39,6 +39,15 @@ public class ExhaustGasses : MonoBehaviour {
 				else {
 					heavyExhaustGas[index].emit = false;
 				}
+			}
+		}
+		else {
+			// With the engine off no exhaust is emitted.
+			for (int index = 0; index < normalExhaustGas.Length; index++) {
+				normalExhaustGas[index].emit = false;
+			}
+			for (int index = 0; index < heavyExhaustGas.Length; index++) {
+				heavyExhaustGas[index].emit = false;
 			}
 		}
 	}

@@ -351,7 +351,8 @@ public class GameController : MonoBehaviour
 
 	/// <summary>
 	/// Missions are loaded by increasing index until loadMission returns null. Existing rows are
-	/// reused, and new rows are added only for the missions beyond the current child count.
+	/// reused, new rows are added only for the missions beyond the current child count, and rows
+	/// beyond the missions are removed.
 	/// </summary>
 	void FillMissionPanel(string prefabName){
 		arrayOfMissions.Clear();
@@ -363,16 +364,21 @@ public class GameController : MonoBehaviour
 		}
 
 		cont = 0;
+		// A mission index saved for an aircraft with more missions falls back to the first one.
+		if(PlayerPrefs.GetInt(MISSION_INDEX) >= arrayOfMissions.Count)
+			PlayerPrefs.SetInt(MISSION_INDEX, 0);
 		string currentMissionId = prefabName + "_" + PlayerPrefs.GetInt(MISSION_INDEX);
 
 		if(missionsGrid.transform.childCount > 0)
 		{
-			// When the grid has more rows than missions, the extra rows keep their old content.
 			for (; cont < missionsGrid.transform.childCount && cont < arrayOfMissions.Count; cont++) 
 			{
 				string missionId = prefabName + "_" + cont;
 				SetupMissionButton(missionsGrid.transform.GetChild(cont).gameObject, currentMissionId, missionId, cont);
 			}
+			// When the grid has more rows than missions, the extra rows are removed.
+			for (int extra = arrayOfMissions.Count; extra < missionsGrid.transform.childCount; extra++)
+				Destroy(missionsGrid.transform.GetChild(extra).gameObject);
 		}
 
 		while(missionsGrid.transform.childCount < arrayOfMissions.Count)
@@ -405,8 +411,8 @@ public class GameController : MonoBehaviour
 	void ChangeHelipad(TerminalAircraft terminalAircraft)
 	{
 		int missionIndex = PlayerPrefs.GetInt(MISSION_INDEX);
-		// Out-of-range indices are only logged. The lookup below still throws if the index is at
-		// or beyond the mission count.
+		// Out-of-range indices are only logged. FillMissionPanel has already set an index at or
+		// beyond the mission count back to 0.
 		if(missionIndex < 0 || missionIndex > 9){
 			Debug.Log(missionIndex);
 		}

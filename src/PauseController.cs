@@ -76,7 +76,7 @@ public class PauseController : MonoBehaviour
 				ctd=0;
 				setPause(!isPaused);
 			}
-			else
+			else if(isPaused)
 			    setPause(!isPaused);
         }
 	}
@@ -186,7 +186,9 @@ public class PauseController : MonoBehaviour
 
     public void backToMenu()
     {
-        // Resumes first so time scale and audio are back to normal before going to the menu.
+        // Resumes first so time scale and audio are back to normal before going to the menu; a
+        // pending calibration would keep the game paused.
+        pendingCalibration = false;
         this.resumeGame();
         MissionCreator missionCreator = FindObjectOfType<MissionCreator>();
         missionCreator.backToMenu();

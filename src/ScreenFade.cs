@@ -118,8 +118,9 @@ public class ScreenFade : MonoBehaviour
 					color.a = 1;
 					status = Status.fade_max;
 				}
-			} else if (status == Status.fade_max && eventTarget != null) { //Trigger target function, if given and switch to fadeout.
-				eventTarget.SendMessage(eventTargetFunction);
+			} else if (status == Status.fade_max) { //Trigger target function, if given and switch to fadeout.
+				if (eventTarget != null)
+					eventTarget.SendMessage(eventTargetFunction);
 				variation = -variation;
 				status = Status.fade_out;
 			} else if (status == Status.fade_out && color.a <= 0) { //FadeOut

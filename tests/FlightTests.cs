@@ -18,9 +18,12 @@ public class FlightTests
 		Assert.NotNull(Play.Obj("HUD(Clone)"));
 		Assert.Null(Play.Obj("MainMenu"));
 		Assert.False(heli.GetComponent<ChopperController>().engineRunning);
+		ParticleEmitter exhaust = Play.Obj("ExhaustNormal").GetComponent<ParticleEmitter>();
+		Assert.False(exhaust.emit);
 
 		Play.Do("wait 1.5");
 		Assert.True(heli.GetComponent<ChopperController>().engineRunning);
+		Assert.True(exhaust.emit);
 		Play.Do("hold 5", "wait 3");
 		Assert.True(heli.transform.position.y > 10);
 		Assert.True(int.Parse(Play.Obj("LabelAltitude").GetComponent<UILabel>().text) > 10);
@@ -125,7 +128,8 @@ public class FlightTests
 		Assert.NotNull(Play.Obj("PauseMenu"));
 		Assert.Null(Play.Obj("Arrow"));
 		Assert.Equal(0, Time.timeScale);
-		Play.Do("send ButtonBackToMenu OnClick", "wait 1");
+		// Switching to the accelerometer asks for a calibration, which going back to the menu drops.
+		Play.Do("send ButtonChangeControl OnClick", "send ButtonBackToMenu OnClick", "wait 1");
 		Assert.Equal(1, Time.timeScale);
 		Assert.Null(Play.Helicopter);
 		Assert.NotNull(Play.Obj("MainMenu"));

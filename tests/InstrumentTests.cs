@@ -17,14 +17,14 @@ public class InstrumentTests
 		Assert.Equal(0, Lit("ArrowUp") + Lit("ArrowDown"));
 		Assert.Equal(0.8f, traffic.volume, 3);
 
-		Play.Do("hold 0", "wait 7", "axis Roll 0.3", "axis Pitch 0.3", "axis yaw 0.5", "wait 1");
+		Play.Do("hold 0", "wait 5", "axis Roll 0.3", "axis Pitch 0.3", "axis yaw 0.5", "wait 1");
 		Transform heli = Play.Helicopter.transform;
 		ChopperController chopper = heli.GetComponent<ChopperController>();
 		float y = AltimeterScript.y, roll = Mathf.DeltaAngle(0, heli.eulerAngles.z);
-		Assert.Equal(heli.position.y, y, 0);
+		Assert.Equal(heli.position.y * 3.28f, y, 3f);
 		Angle(-y * 180 / 50, T("AltimeterNeedle1").localEulerAngles.z, 0.01f);
 		Angle(-y * 180 / 50 / 100, T("AltimeterNeedle2").localEulerAngles.z, 0.01f);
-		Assert.InRange(int.Parse(Play.Obj("LabelAltitude").GetComponent<UILabel>().text), y - 2, y);
+		Assert.InRange(int.Parse(Play.Obj("LabelAltitude").GetComponent<UILabel>().text), y - 7, y);
 		Assert.InRange(Mathf.DeltaAngle(0, T("AirSpeedNeedle").localEulerAngles.z), -90, -1);
 		Angle(heli.eulerAngles.y, T("HeadingNeedle").localEulerAngles.z, 0.01f);
 		Angle(roll, T("HorizonRing").localEulerAngles.z, 2);
@@ -36,12 +36,13 @@ public class InstrumentTests
 		Assert.Equal(1 + chopper.PropellerRPM / chopper.maxRPM * 20, T("RPMBar").localScale.x, 1);
 
 		Match speed = Regex.Match(Play.Obj("LabelSpeed").GetComponent<UILabel>().text, @"^(\d+)mph/ (\d+)kmh$");
-		float kmh = heli.GetComponent<Aircraft>().GetAirspeedKnots() * 1.852f;
+		Vector3 v = heli.GetComponent<Rigidbody>().velocity;
+		float kmh = new Vector2(v.x, v.z).magnitude * 1.94f * 1.852f;
 		Assert.InRange(int.Parse(speed.Groups[2].Value), kmh - 3, kmh + 1);
 		Assert.InRange(int.Parse(speed.Groups[1].Value), kmh * 0.621f - 3, kmh * 0.621f + 1);
 		Assert.Equal("Alt: " + Play.Obj("LabelAltitude").GetComponent<UILabel>().text + " ft ", Play.Obj("LabelAlt").GetComponent<UILabel>().text);
 		Assert.InRange(y, 100, 300);
-		Assert.Equal((1 - y / 300) * 0.8f, traffic.volume, 0.02);
+		Assert.Equal((1 - y / 300) * 0.8f, traffic.volume, 0.04);
 		Assert.Equal(5, Lit("ArrowUp"));
 		Assert.Equal(0, Lit("ArrowDown"));
 

@@ -38,6 +38,11 @@ public class MenuTests
 		Assert.Equal(Vector3.zero, Play.Obj("BELL206").transform.localPosition);
 		Assert.Equal("Bell206", PlayerPrefs.GetString(GameController.LAST_SELECTED_AIRCRAFT));
 		Assert.Empty(Host.Errors);
+
+		// A fade with no one to tell still clears the screen.
+		ScreenFade.Fade(null, null);
+		Play.Do("wait 1");
+		Assert.Equal(0, Play.Find<ScreenFade>().currentGUITexture.color.a);
 	}
 
 	[Fact]
@@ -62,6 +67,38 @@ public class MenuTests
 		Assert.Null(Play.Obj("Banner_refuel"));
 		Assert.Null(Play.Helicopter);
 		Assert.Equal(10, Play.Fuel);
+	}
+
+	[Fact]
+	public void An_aircraft_with_fewer_missions_lists_only_its_own_and_falls_back_to_its_first_mission()
+	{
+		string folder = Path.Combine(Path.GetTempPath(), "resources-" + System.Guid.NewGuid());
+		foreach (string file in Directory.GetFiles(Resources.RootFolder, "*", SearchOption.AllDirectories))
+		{
+			string copy = Path.Combine(folder, Path.GetRelativePath(Resources.RootFolder, file));
+			Directory.CreateDirectory(Path.GetDirectoryName(copy));
+			File.Copy(file, copy);
+		}
+		for (int i = 5; i < 10; i++)
+			File.Delete(Path.Combine(folder, "Mission", "Bell47", "Mission_0" + i + ".txt"));
+		Resources.RootFolder = folder;
+		try
+		{
+			Play.Boot();
+			Play.Do("send Bell206_button OnClick", "wait 1", "send Bell206_9 OnClick", "send Bell47_button OnClick", "wait 1");
+			Assert.Equal(new[] { "Bell47_0", "Bell47_1", "Bell47_2", "Bell47_3", "Bell47_4" }, Children("Missions"));
+			Assert.Equal(0, PlayerPrefs.GetInt(GameController.MISSION_INDEX));
+			Assert.True(Shown("Bell47_0", "SpriteSelected"));
+
+			Play.FlyNow();
+			Assert.Equal(Scenes.HelipadPositions[0], Play.Helicopter.transform.position);
+			Assert.Empty(Host.Errors);
+		}
+		finally
+		{
+			Resources.RootFolder = null;
+			Directory.Delete(folder, true);
+		}
 	}
 
 	[Fact]
