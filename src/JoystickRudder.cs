@@ -14,8 +14,8 @@ public class JoystickRudder : JoystickController {
 		float width = originalButtonSize.width * 2;
 		float height = originalButtonSize.height * 2;
 		doubleButtonSize = new Rect(
-			originalButtonSize.x - width/2f,
-			originalButtonSize.y - height/2f,
+			originalButtonSize.x - originalButtonSize.width/2f,
+			originalButtonSize.y - originalButtonSize.height/2f,
 			width,
 			height
 		);

@@ -46,6 +46,8 @@ public class MissionTip : MonoBehaviour
         tipBar.gameObject.SetActive(true);
 
         text.text = "Aqui vem o texto falando sobre a missao atual";
+        // The end is measured again for the text just set.
+        endPos.x = -startPos.x - getTextSize();
         text.transform.localPosition = startPos;
         visible = true;
 

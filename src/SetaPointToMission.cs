@@ -20,7 +20,7 @@ public class SetaPointToMission : MonoBehaviour {
 		Transform t = gameObject.transform.parent;
 		while(true)
 		{
-			if(t.parent == null)
+			if(t == null || t.parent == null)
 			{
 				break;
 			}

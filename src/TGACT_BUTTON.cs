@@ -37,6 +37,8 @@ public abstract class TGACT_BUTTON : MonoBehaviour {
 							// hasBegan limits onMoving to the button the press started on.
 							this.hasBegan = true;
 							this.onBegan();
+							// One touch begins the button once, whichever camera sees it.
+							break;
 						}
 					}
 				}

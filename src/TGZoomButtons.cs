@@ -19,7 +19,7 @@ public class TGZoomButtons : TG_ACT_BUTTON {
 	
 	public override void onBegan() {
 		if((terrain.transform.localScale.x + increment <= 1 && increment < 0) 
-			|| (terrain.transform.localScale.x - increment >= 6 && increment > 0)) {
+			|| (terrain.transform.localScale.x + increment >= 6 && increment > 0)) {
 			return;
 		}	
 		terrain.transform.localScale = new Vector3(terrain.transform.localScale.x + increment, terrain.transform.localScale.y + increment/this.multiplier, terrain.transform.localScale.z);

@@ -26,7 +26,8 @@ public abstract class TG_ACT_BUTTON : MonoBehaviour
     {	
         if (TGTouchManager.state == TGTouchManager.STATE_BEGAN)
         {
-            // Raycasts from every enabled camera, so one touch can call onBegan more than once.
+            // Raycasts from every enabled camera until one of them hits this button, so one touch
+            // calls onBegan once.
             foreach (Camera c in Camera.allCameras)
             {
                 if (c.enabled)
@@ -38,6 +39,7 @@ public abstract class TG_ACT_BUTTON : MonoBehaviour
                         {
                             hasBegan = true;
                             onBegan();
+                            break;
                         }
                     }
                 }

@@ -19,13 +19,13 @@ public class ZoomButtons : MonoBehaviour {
 	
 	public void onBegan()
     {
-        // Negative steps stop once they would reach x = 1; positive ones stop near 6.
+        // Negative steps stop once they would reach x = 1, positive ones once they would reach 6.
         if (terrain.transform.localScale.x + increment <= 1.0f && increment < 0.0f)
         {
             return;
         }
 
-        if (terrain.transform.localScale.x - increment >= 6.0f && increment > 0.0f)
+        if (terrain.transform.localScale.x + increment >= 6.0f && increment > 0.0f)
         {
             return;
         }

@@ -86,7 +86,7 @@ public class InstrumentTests
 		Transform terrain = T("MapTerrain"), pin = T("TargetPin");
 		for (int i = 0; i < 12; i++)
 			Play.Do("send ButtonZoomIn OnClick");
-		Assert.InRange(terrain.localScale.x, 6, 6.5f);
+		Assert.Equal(5.5f, terrain.localScale.x);
 		Assert.Equal(terrain.localScale.x, terrain.localScale.y);
 		Assert.Equal(1 / terrain.localScale.x / 10, pin.localScale.x, 5);
 		for (int i = 0; i < 12; i++)
