@@ -41,7 +41,7 @@ public class TGUnityAds : MonoBehaviour
 		Advertisement.Show (rewarded_zone_id, new ShowOptions {
 			pause = false, 
 			resultCallback = result => {
-				PelroVex.RewardedFinished (true);
+				PelroVex.RewardedFinished (result == ShowResult.Finished);
 			}
 		});
 	}

@@ -153,6 +153,20 @@ public class AdTests
 	}
 
 	[Fact]
+	public void A_skipped_unity_ads_video_gives_no_fuel()
+	{
+		Play.Boot();
+		float fuel = Play.Fuel;
+		int mark = Play.Log.Count;
+		UnityEngine.Random.InitState(4); // picks Unity Ads
+		UnityEngine.Advertisements.Advertisement.SkipNextShowForTest();
+		Play.Do("send ButtonMoreGas OnClick", "send OfferWatchVideo OnClick", "wait 1");
+		Assert.Equal(1, Ads.Count(mark, "/ ShowRewarded / UNITYADS_REWARDED"));
+		Ads.Paused(false);
+		Assert.Equal(fuel, Play.Fuel);
+	}
+
+	[Fact]
 	public void After_the_remove_ads_purchase_banners_are_hidden_no_ad_shows_and_the_next_start_leaves_its_button_off_the_bar()
 	{
 		Play.Boot();
