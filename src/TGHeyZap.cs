@@ -180,7 +180,7 @@ public class TGHeyZap : MonoBehaviour
 			}
 
 			if (adState.Equals ("hide")) {
-				PelroVex.RewardedFinished (false);
+				PelroVex.ResumeGame ();
 			}
 
 			if (adState.Equals ("click")) {
@@ -199,7 +199,8 @@ public class TGHeyZap : MonoBehaviour
 				_isReadyRewarded = false;
 			}
 
-			// Only a completed result grants the reward. Every other end state reports false.
+			// Only a completed result grants the reward. Every other end state but hide reports
+			// false; hide only resumes the game.
 			if (adState.Equals ("incentivized_result_complete")) {
 				PelroVex.RewardedFinished (true);
 			}

@@ -153,7 +153,7 @@ public class AdTests
 	}
 
 	[Fact]
-	public void A_skipped_unity_ads_video_gives_no_fuel()
+	public void A_skipped_unity_ads_video_gives_no_fuel_and_a_watched_heyzap_one_reports_its_reward_once()
 	{
 		Play.Boot();
 		float fuel = Play.Fuel;
@@ -164,6 +164,12 @@ public class AdTests
 		Assert.Equal(1, Ads.Count(mark, "/ ShowRewarded / UNITYADS_REWARDED"));
 		Ads.Paused(false);
 		Assert.Equal(fuel, Play.Fuel);
+
+		UnityEngine.Random.InitState(2); // picks Heyzap
+		Play.Do("send ButtonMoreGas OnClick", "send OfferWatchVideo OnClick", "wait 1");
+		Assert.Equal(1, Ads.Count(mark, "/ ShowRewarded / HEYZAP_REWARDED"));
+		Assert.Equal(fuel + 1, Play.Fuel);
+		Assert.Equal(2, Ads.Count(mark, "PelroVex RewardedFinished"));
 	}
 
 	[Fact]
