@@ -9,6 +9,10 @@ public class TGAdsTestGUI : MonoBehaviour {
 		Debug.Log("PelroVex TGAdsTestGUI Start");
 		PelroVex.onRewardedFinish += onRewardedFinish;
 	}
+
+	void OnDestroy() {
+		PelroVex.onRewardedFinish -= onRewardedFinish;
+	}
 	
 	public void onRewardedFinish() {
 		rewarded = "RECEIVED REWARDED COMPLETED";
