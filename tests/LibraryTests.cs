@@ -41,6 +41,7 @@ public class LibraryTests
 		t.DrawPixel(5, 0, Color.red);
 		t.DrawPixel(20, 5, Color.red);
 		t.DrawPixel(5, 16, 20, 16, Color.red);
+		t.FloodFill(5, 0, Color.red);
 		Assert.Equal(0, Marked(t));
 		t.DrawPixel(1, 1, Color.red);
 		Assert.Equal(3, Marked(t));

@@ -131,8 +131,9 @@ namespace MimeVio.BitmapDrawing
             var width = texture.width;
             var height = texture.height;
 
+            // A start point off the texture, such as startY 0 (flipped to row height), is skipped.
             // With equal colours, filled pixels would still match oldColor and be queued again.
-            if (oldColor == newColor)
+            if (p.X < 0 || p.X >= width || p.Y < 0 || p.Y >= height || oldColor == newColor)
             {
                 return;
             }
