@@ -173,9 +173,8 @@ public class NPCPathFollow : MonoBehaviour {
 				Quaternion rotationTarget = Quaternion.LookRotation(movetowards - transform.position);
 				transform.rotation = Quaternion.Slerp(transform.rotation, rotationTarget, Time.deltaTime * rotationSpeed);
 			}else{
-				// Turns the negative z axis toward the target, so forward ends up pointing
-				// elsewhere than in the smooth branch.
-				transform.rotation = Quaternion.FromToRotation(new Vector3(0,0,-1),(new Vector3(movetowards.x,movetowards.y,movetowards.z) - transform.position).normalized);
+				// Turns the z axis straight toward the target, as the smooth branch does over time.
+				transform.rotation = Quaternion.FromToRotation(new Vector3(0,0,1),(new Vector3(movetowards.x,movetowards.y,movetowards.z) - transform.position).normalized);
 			}
 
 			if (Vector3.Distance(movetowards, transform.position) <= wayPointArrivedDistance){

@@ -78,10 +78,12 @@ public class SceneryTests
 		foreach (NPCPathFollow.PathType type in Enum.GetValues(typeof(NPCPathFollow.PathType)))
 			foreach (bool reverse in new[] { false, true })
 				npcs.Add(Npc(square, type, reverse, events.gameObject));
+		NPCPathFollow sharp = Npc(square, NPCPathFollow.PathType.oneWay, false, null);
+		sharp.smooth = false;
 		string[] passes = Passes(11, Children(square), 0.5f, npcs.ToArray());
 
 		Assert.Equal(new[] { "0123", "3210" }, new[] { passes[0], passes[1] });
-		Assert.True(npcs[0].pathFinished && npcs[1].pathFinished);
+		Assert.True(npcs[0].pathFinished && npcs[1].pathFinished && sharp.pathFinished);
 		Assert.StartsWith("012301230", passes[2]);
 		Assert.StartsWith("321032103", passes[3]);
 		Assert.StartsWith("0123210123", passes[4]);
