@@ -600,16 +600,16 @@ public static class Scenes
 		cockpit.listEnable[0].SetActive(false);
 		cockpit.listDisable = new[] { Obj("ExteriorCanopy", model) };
 
-		// The chase view hangs on a pivot that a drag turns around the helicopter; the touch area behind
-		// the view is what its ray must reach.
+		// The chase view hangs on a pivot that a drag turns around the helicopter; a drag must start on
+		// the touch area, a band down the middle of the view.
 		TouchRotateCamera touch = Add<TouchRotateCamera>(heli);
 		touch.cameraPivot = Obj("CameraPivot", heli);
 		GameObject chase = FlightCamera("ChaseCamera", touch.cameraPivot, new Vector3(0, 4, -16));
 		Add<AircraftCamera>(chase);
 		Add<CameraForLens>(chase);
 		touch.currentCamera = chase.GetComponent<Camera>();
-		touch.activeArea = Obj("TouchArea", touch.cameraPivot, new Vector3(0, 5, -20));
-		Box(touch.activeArea, Vector3.zero, new Vector3(4, 12, 2)).isTrigger = true;
+		touch.activeArea = Obj("TouchArea", chase, new Vector3(0, 0, 5));
+		Box(touch.activeArea, Vector3.zero, new Vector3(1.4f, 4, 0.1f)).isTrigger = true;
 		touch.rotationSpeed = 300;
 		touch.verticalSpeed = 30;
 		touch.minY = 1;

@@ -44,9 +44,9 @@ public class TouchRotateCamera : MonoBehaviour {
 	{
 		if(currentCamera != null)
 		{
-			// The ray goes from the camera to the active area, not through the touch point, so any
-			// touch starts rotation when the area is unobstructed within 100 units.
-			if(Physics.Raycast (currentCamera.transform.position, activeArea.transform.position - currentCamera.transform.position, out raycastHit, 100))
+			// The ray goes from the camera through the touch point, so only a touch on the active
+			// area, unobstructed within 100 units, starts rotation.
+			if(Physics.Raycast (currentCamera.transform.position, currentCamera.ScreenPointToRay(point).direction, out raycastHit, 100))
 			{
 				if(activeArea.transform == raycastHit.transform)
 				{

@@ -135,7 +135,9 @@ public class CameraTests
 		TouchRotateCamera touch = Play.Helicopter.GetComponent<TouchRotateCamera>();
 		Transform pivot = touch.cameraPivot.transform, chase = Cam("ChaseCamera").transform;
 		Assert.Same(chase.camera, touch.currentCamera);
-		Play.Do("mouse 600 300 down", "mouse 700 300 move", "mouse 800 300 move", "mouse 900 300 move");
+		Play.Do("mouse 50 700 down");
+		Assert.False(TouchRotateCamera.rotatingCamera);
+		Play.Do("mouse 50 700 up", "mouse 600 300 down", "mouse 700 300 move", "mouse 800 300 move", "mouse 900 300 move");
 		Assert.InRange(Mathf.DeltaAngle(0, pivot.localEulerAngles.y), 15, 20);
 		for (int y = 400; y <= 2400; y += 100)
 			Play.Do("mouse 900 " + y + " move");
