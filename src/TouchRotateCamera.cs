@@ -52,9 +52,8 @@ public class TouchRotateCamera : MonoBehaviour {
 				{
 					Debug.Log("Starting...");
 					this.fingerId = fingerId;
-					// startPosition is set to a world hit point, while later moves supply screen
-					// positions, so the first delta mixes the two spaces.
-					startPosition = raycastHit.point;
+					// The touch's screen position, the space of the later moves.
+					startPosition = point;
 					rotatingCamera = true;
 					return true;
 				}

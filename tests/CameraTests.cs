@@ -137,7 +137,9 @@ public class CameraTests
 		Assert.Same(chase.camera, touch.currentCamera);
 		Play.Do("mouse 50 700 down");
 		Assert.False(TouchRotateCamera.rotatingCamera);
-		Play.Do("mouse 50 700 up", "mouse 600 300 down", "mouse 700 300 move", "mouse 800 300 move", "mouse 900 300 move");
+		Play.Do("mouse 50 700 up", "mouse 600 300 down", "mouse 600 400 move");
+		Assert.Equal(0, Mathf.DeltaAngle(0, pivot.localEulerAngles.y), 3);
+		Play.Do("mouse 700 400 move", "mouse 800 400 move", "mouse 900 400 move");
 		Assert.InRange(Mathf.DeltaAngle(0, pivot.localEulerAngles.y), 15, 20);
 		for (int y = 400; y <= 2400; y += 100)
 			Play.Do("mouse 900 " + y + " move");
