@@ -21,9 +21,9 @@ public class CalculateBezier : MonoBehaviour
 	void Update ()
 	{
 		
-		if(c<=100)
+		if(c<1)
 		{
-			c+=0.01F;
+			c=Mathf.Min(c+0.01F,1);
 			q1=CalculateBezierPoint(c,start.position,handle1.position,handle2.position,end.position);
 			Debug.DrawLine(q0,q1,Color.cyan,1000);
 			q0=q1;

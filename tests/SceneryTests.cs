@@ -287,6 +287,8 @@ public class SceneryTests
 		Assert.Equal(new Vector3(5, 7.5f, 0), CalculateBezier.CalculateBezierPoint(0.5f, curve.start.position, curve.handle1.position, curve.handle2.position, curve.end.position));
 		Assert.Equal(0.01f, curve.c);
 		Assert.Equal(CalculateBezier.CalculateBezierPoint(0.01f, Vector3.zero, curve.handle1.position, curve.handle2.position, curve.end.position), curve.q0);
+		Host.Run(3);
+		Assert.Equal(curve.end.position, curve.q0);
 		Assert.Empty(Host.Errors);
 	}
 }
