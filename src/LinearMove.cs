@@ -16,17 +16,17 @@ public class LinearMove : MonoBehaviour {
 			{
 				// Directions follow the transform's current rotation, so the path bends as the
 				// camera turns. A z speed of 5 at a 0.02 s step moves 0.1 units per step.
-				transform.localPosition = transform.localPosition + (transform.worldToLocalMatrix.MultiplyVector(transform.forward) * linearSpeed.z * Time.fixedDeltaTime);
+				transform.localPosition = transform.localPosition + (transform.localRotation * Vector3.forward * linearSpeed.z * Time.fixedDeltaTime);
 			}
 			
 			if(linearSpeed.y != 0)
 			{
-				transform.localPosition = transform.localPosition + (transform.worldToLocalMatrix.MultiplyVector(transform.up) * linearSpeed.y * Time.fixedDeltaTime);
+				transform.localPosition = transform.localPosition + (transform.localRotation * Vector3.up * linearSpeed.y * Time.fixedDeltaTime);
 			}
 			
 			if(linearSpeed.x != 0)
 			{
-				transform.localPosition = transform.localPosition + (transform.worldToLocalMatrix.MultiplyVector(transform.right) * linearSpeed.x * Time.fixedDeltaTime);
+				transform.localPosition = transform.localPosition + (transform.localRotation * Vector3.right * linearSpeed.x * Time.fixedDeltaTime);
 			}
 		}else{
 			// World axes, unaffected by rotation.

@@ -114,6 +114,7 @@ public class CameraTests
 		Vector3 side = camera.position;
 		Play.Do("wait 1");
 		Assert.Equal(1, Vector3.Distance(side, camera.position), 1);
+		Assert.Equal(1, Vector3.Distance(side, bell47.position) - Vector3.Distance(camera.position, bell47.position), 1);
 		Assert.True(Host.RunUntil(() => camera.parent.name == "OrbitMount", 4.1f));
 
 		// A bar button's tap goes through NGUIButtonListener; SetRoot hangs the pivots on the new aircraft.
