@@ -19,10 +19,10 @@ public class FindBoxColider : MonoBehaviour {
 
 			MeshRenderer[] objs = GameObject.FindObjectsOfType<MeshRenderer>();
 			for(int i=0; i<objs.Length; i++){
-				// Drops the last three characters when "-mc" appears after the first character.
-				// Example: "Car-mc" becomes "Car".
+				// Drops the "-mc" marker when it appears after the first character.
+				// Example: "Car-mc" becomes "Car", and "Car-mc 1" becomes "Car 1".
 				if(objs[i].gameObject.name.IndexOf("-mc") > 0){
-				objs[i].gameObject.name = objs[i].gameObject.name.Substring(0, objs[i].gameObject.name.Length - 3);	
+				objs[i].gameObject.name = objs[i].gameObject.name.Remove(objs[i].gameObject.name.IndexOf("-mc"), 3);	
 				}
 			}
 			
