@@ -61,7 +61,10 @@ public class DrawPath : MonoBehaviour
 			path.Clear();
 			for (int i = 0; i < transform.childCount; i++)
 			{
-				path.Add(transform.FindChild(pathName+"-w-"+i));
+				// An index with no child of that name adds nothing; the movers a PathMoveController
+				// hangs here count as children too.
+				if (transform.FindChild(pathName+"-w-"+i) != null)
+					path.Add(transform.FindChild(pathName+"-w-"+i));
 			}	
 		}
 	}
