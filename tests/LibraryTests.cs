@@ -43,9 +43,9 @@ public class LibraryTests
 		t.DrawPixel(5, 16, 20, 16, Color.red);
 		t.FloodFill(5, 0, Color.red);
 		Assert.Equal(0, Marked(t));
-		t.DrawPixel(1, 1, Color.red);
-		Assert.Equal(3, Marked(t));
-		Assert.Equal(Color.red, At(t, 0, 2));
+		t.DrawPixel(1, 2, Color.red);
+		Assert.Equal(5, Marked(t));
+		Assert.Equal(Color.red, At(t, 0, 3));
 
 		t = new Texture2D(20, 16);
 		t.DrawPixel(8, 4, 20, 16, Color.white);

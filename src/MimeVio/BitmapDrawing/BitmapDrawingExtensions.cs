@@ -15,8 +15,9 @@ namespace MimeVio.BitmapDrawing
         public static void DrawPixel(this Texture2D texture, int x, int y, Color color)
         {
             
-            // Points in row 0, column 0 or past the far edge are skipped.
-            if (x < 1 || x >= texture.width || y < 1 || y >= texture.height)
+            // Points on the outer rows and columns or past them are skipped, so the mark stays
+            // inside the texture.
+            if (x < 1 || x >= texture.width - 1 || y < 2 || y >= texture.height)
             {
                 return;
             }
@@ -38,7 +39,7 @@ namespace MimeVio.BitmapDrawing
         /// </summary>
         public static void DrawPixel(this Texture2D texture, int x, int y, int width, int height, Color color)
         {
-            if (x < 1 || x >= width || y < 1 || y >= height)
+            if (x < 1 || x >= width - 1 || y < 2 || y >= height)
             {
                 return;
             }
