@@ -11,7 +11,7 @@ public class CameraFarController : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		timeA = Time.timeSinceLevelLoad;
+		timeA = Time.time;
 		// The component survives scene loads. The 5 s repeat also covers cameras created later.
 		DontDestroyOnLoad(this);
 		
@@ -37,12 +37,12 @@ public class CameraFarController : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 	
-		if(Time.timeSinceLevelLoad - timeA <= 1) {
+		if(Time.time - timeA <= 1) {
 			fps++;
 		} else {
 			// The +1 counts the frame that closes the one-second window.
 			lastFPS = fps+1;
-			timeA = Time.timeSinceLevelLoad;
+			timeA = Time.time;
 			fps = 0;
 		}
 	}
