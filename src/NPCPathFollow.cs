@@ -45,9 +45,8 @@ public class NPCPathFollow : MonoBehaviour {
 			// Only the child named after startPoint is looked up; if it is absent, findNearest is
 			// null and the distance call below throws.
 			Transform findNearest = npcPath.transform.FindChild("WayPoint_" + startPoint + "_ref");
-			// Only even indices are candidates, so with six waypoints the start can become 0, 2 or
-			// 4.
-			for (int i = 0; i < npcPath.arrayOfWayPoint.Count; i = i + 2){
+			// Every waypoint is a candidate; the nearest becomes the start.
+			for (int i = 0; i < npcPath.arrayOfWayPoint.Count; i++){
 				WayPoint wp = ((WayPoint)npcPath.arrayOfWayPoint[i]);
 				float dist = Vector3.Distance(wp.transform.position,findNearest.position);
 				
