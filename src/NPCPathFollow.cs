@@ -45,9 +45,8 @@ public class NPCPathFollow : MonoBehaviour {
 			// Only the child named after startPoint is looked up; if it is absent, findNearest is
 			// null and the distance call below throws.
 			Transform findNearest = npcPath.transform.FindChild("WayPoint_" + startPoint + "_ref");
-			// Only even indices are candidates, so with six waypoints the start can become 0, 2 or
-			// 4.
-			for (int i = 0; i < npcPath.arrayOfWayPoint.Count; i = i + 2){
+			// Every waypoint is a candidate; the nearest becomes the start.
+			for (int i = 0; i < npcPath.arrayOfWayPoint.Count; i++){
 				WayPoint wp = ((WayPoint)npcPath.arrayOfWayPoint[i]);
 				float dist = Vector3.Distance(wp.transform.position,findNearest.position);
 				
@@ -173,9 +172,8 @@ public class NPCPathFollow : MonoBehaviour {
 				Quaternion rotationTarget = Quaternion.LookRotation(movetowards - transform.position);
 				transform.rotation = Quaternion.Slerp(transform.rotation, rotationTarget, Time.deltaTime * rotationSpeed);
 			}else{
-				// Turns the negative z axis toward the target, so forward ends up pointing
-				// elsewhere than in the smooth branch.
-				transform.rotation = Quaternion.FromToRotation(new Vector3(0,0,-1),(new Vector3(movetowards.x,movetowards.y,movetowards.z) - transform.position).normalized);
+				// Turns the z axis straight toward the target, as the smooth branch does over time.
+				transform.rotation = Quaternion.FromToRotation(new Vector3(0,0,1),(new Vector3(movetowards.x,movetowards.y,movetowards.z) - transform.position).normalized);
 			}
 
 			if (Vector3.Distance(movetowards, transform.position) <= wayPointArrivedDistance){

@@ -44,17 +44,16 @@ public class TouchRotateCamera : MonoBehaviour {
 	{
 		if(currentCamera != null)
 		{
-			// The ray goes from the camera to the active area, not through the touch point, so any
-			// touch starts rotation when the area is unobstructed within 100 units.
-			if(Physics.Raycast (currentCamera.transform.position, activeArea.transform.position - currentCamera.transform.position, out raycastHit, 100))
+			// The ray goes from the camera through the touch point, so only a touch on the active
+			// area, unobstructed within 100 units, starts rotation.
+			if(Physics.Raycast (currentCamera.transform.position, currentCamera.ScreenPointToRay(point).direction, out raycastHit, 100))
 			{
 				if(activeArea.transform == raycastHit.transform)
 				{
 					Debug.Log("Starting...");
 					this.fingerId = fingerId;
-					// startPosition is set to a world hit point, while later moves supply screen
-					// positions, so the first delta mixes the two spaces.
-					startPosition = raycastHit.point;
+					// The touch's screen position, the space of the later moves.
+					startPosition = point;
 					rotatingCamera = true;
 					return true;
 				}

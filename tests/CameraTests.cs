@@ -114,6 +114,7 @@ public class CameraTests
 		Vector3 side = camera.position;
 		Play.Do("wait 1");
 		Assert.Equal(1, Vector3.Distance(side, camera.position), 1);
+		Assert.Equal(1, Vector3.Distance(side, bell47.position) - Vector3.Distance(camera.position, bell47.position), 1);
 		Assert.True(Host.RunUntil(() => camera.parent.name == "OrbitMount", 4.1f));
 
 		// A bar button's tap goes through NGUIButtonListener; SetRoot hangs the pivots on the new aircraft.
@@ -135,7 +136,11 @@ public class CameraTests
 		TouchRotateCamera touch = Play.Helicopter.GetComponent<TouchRotateCamera>();
 		Transform pivot = touch.cameraPivot.transform, chase = Cam("ChaseCamera").transform;
 		Assert.Same(chase.camera, touch.currentCamera);
-		Play.Do("mouse 600 300 down", "mouse 700 300 move", "mouse 800 300 move", "mouse 900 300 move");
+		Play.Do("mouse 50 700 down");
+		Assert.False(TouchRotateCamera.rotatingCamera);
+		Play.Do("mouse 50 700 up", "mouse 600 300 down", "mouse 600 400 move");
+		Assert.Equal(0, Mathf.DeltaAngle(0, pivot.localEulerAngles.y), 3);
+		Play.Do("mouse 700 400 move", "mouse 800 400 move", "mouse 900 400 move");
 		Assert.InRange(Mathf.DeltaAngle(0, pivot.localEulerAngles.y), 15, 20);
 		for (int y = 400; y <= 2400; y += 100)
 			Play.Do("mouse 900 " + y + " move");

@@ -15,8 +15,9 @@ namespace MimeVio.BitmapDrawing
         public static void DrawPixel(this Texture2D texture, int x, int y, Color color)
         {
             
-            // Points in row 0, column 0 or past the far edge are skipped.
-            if (x < 1 || x >= texture.width || y < 1 || y >= texture.height)
+            // Points on the outer rows and columns or past them are skipped, so the mark stays
+            // inside the texture.
+            if (x < 1 || x >= texture.width - 1 || y < 2 || y >= texture.height)
             {
                 return;
             }
@@ -38,7 +39,7 @@ namespace MimeVio.BitmapDrawing
         /// </summary>
         public static void DrawPixel(this Texture2D texture, int x, int y, int width, int height, Color color)
         {
-            if (x < 1 || x >= width || y < 1 || y >= height)
+            if (x < 1 || x >= width - 1 || y < 2 || y >= height)
             {
                 return;
             }
@@ -131,8 +132,9 @@ namespace MimeVio.BitmapDrawing
             var width = texture.width;
             var height = texture.height;
 
+            // A start point off the texture, such as startY 0 (flipped to row height), is skipped.
             // With equal colours, filled pixels would still match oldColor and be queued again.
-            if (oldColor == newColor)
+            if (p.X < 0 || p.X >= width || p.Y < 0 || p.Y >= height || oldColor == newColor)
             {
                 return;
             }
