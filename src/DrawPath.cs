@@ -63,8 +63,9 @@ public class DrawPath : MonoBehaviour
 			{
 				// An index with no child of that name adds nothing; the movers a PathMoveController
 				// hangs here count as children too.
-				if (transform.FindChild(pathName+"-w-"+i) != null)
-					path.Add(transform.FindChild(pathName+"-w-"+i));
+				Transform point = transform.FindChild(pathName+"-w-"+i);
+				if (point != null)
+					path.Add(point);
 			}	
 		}
 	}
