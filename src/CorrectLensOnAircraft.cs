@@ -14,20 +14,20 @@ public class CorrectLensOnAircraft : MonoBehaviour {
 			// Copies the value every 0.4 s, which CorrectLens recomputes every 0.5 s.
 			InvokeRepeating("changeBrightness",0.4f,0.4f);
 			
-			bool find = false;
+			bool found = false;
 			// Walks up the parents to the nearest ancestor with CorrectLens, so such an ancestor
 			// must exist.
-			Transform let = this.gameObject.transform.parent;
-			while(find == false){
-				CorrectLens cl = let.gameObject.GetComponent<CorrectLens>();
+			Transform ancestor = this.gameObject.transform.parent;
+			while(found == false){
+				CorrectLens cl = ancestor.gameObject.GetComponent<CorrectLens>();
 				if(cl != null){
-					find = true;
+					found = true;
 					this.correctLens = cl;
 					if(lens != null)
 						lens.brightness = this.correctLens.flareBrightness;
 
 				}
-				else{let = let.transform.parent;}
+				else{ancestor = ancestor.parent;}
 			}
 		}		
 	}

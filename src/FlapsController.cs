@@ -34,8 +34,8 @@ public class FlapsController : MonoBehaviour
 			if (flapPosition > 0)
 			{
 				// Step size for n steps is 1/(n-1): with 5 steps, position 2 gives 0.5.
-				float p = 1 / ((float)instance.slider.numberOfSteps - 1);
-				instance.slider.value = p * flapPosition;
+				float stepSize = 1 / ((float)instance.slider.numberOfSteps - 1);
+				instance.slider.value = stepSize * flapPosition;
 			}
 			else
 			{
@@ -54,12 +54,12 @@ public class FlapsController : MonoBehaviour
 	{
 		if (instance != null && instance.slider.value > 0)
 		{
-            float currentValue = 1 / ((float)instance.slider.numberOfSteps - 1);
+            float stepSize = 1 / ((float)instance.slider.numberOfSteps - 1);
             
             for (int i = 0; i < instance.slider.numberOfSteps; i++)
             {
             	// Returns the first step at or above the value, so values between steps round up.
-            	if (instance.slider.value <= (currentValue * i))
+            	if (instance.slider.value <= (stepSize * i))
             	{
             		return i;
             	}

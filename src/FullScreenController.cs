@@ -17,13 +17,13 @@ public class FullScreenController : JoystickController
         // Start runs after the base Awake, so this is the inset already rescaled to the screen.
         originalButtonSize = joypadFireButton.pixelInset;
 
-        float origx = originalButtonSize.width * 2;
-        float origy = originalButtonSize.height * 2;
+        float doubleWidth = originalButtonSize.width * 2;
+        float doubleHeight = originalButtonSize.height * 2;
 
         // Doubles width and height and shifts the corner back by one original size: (100,50,40,40)
         // becomes (60,10,80,80).
-        doubleButtonSize = new Rect(originalButtonSize.x - origx / 2, originalButtonSize.y - origy / 2
-            , origx, origy);
+        doubleButtonSize = new Rect(originalButtonSize.x - doubleWidth / 2, originalButtonSize.y - doubleHeight / 2
+            , doubleWidth, doubleHeight);
     }
 
     public override void clicked()

@@ -309,15 +309,14 @@ public class GameController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The missionId and currentMissionId parameters are passed swapped by callers. The button is
-	/// named after the per-row id, and the selection mark shows when it equals the saved mission
-	/// id.
+	/// The button is named after the per-row id, and the selection mark shows when it equals the
+	/// saved mission id.
 	/// </summary>
-	void SetupMissionButton(GameObject newButton, string missionId, string currentMissionId, int indexOfMission)
+	void SetupMissionButton(GameObject newButton, string currentMissionId, string missionId, int indexOfMission)
 	{
-		newButton.name = currentMissionId;
+		newButton.name = missionId;
 		//CONTROLA SE ESTÁ LOCKADO OU NÃO
-		if(IsMissionLocked(currentMissionId))
+		if(IsMissionLocked(missionId))
 		{
 			//MissionCell:
 			newButton.transform.FindChild(MISSION_LABEL_HOUR).GetComponent<UILabel>().enabled = false;
@@ -330,7 +329,7 @@ public class GameController : MonoBehaviour
 			newButton.transform.FindChild(MISSION_ICON_LOCKER).GetComponent<UISprite>().enabled = false;
 		}
 
-		if(newButton.name == missionId)
+		if(newButton.name == currentMissionId)
 			newButton.transform.FindChild(MISSION_SELECTION_MARK).GetComponent<UISprite>().enabled = true;
 		else
 			newButton.transform.FindChild(MISSION_SELECTION_MARK).GetComponent<UISprite>().enabled = false;

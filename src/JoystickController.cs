@@ -185,13 +185,13 @@ public abstract class JoystickController : MonoBehaviour
         {
             lastMousePosition = position;
 
-            float x1X = startTouch.x;
-            float y1Y = startTouch.y;
-            float deltaX = position.x;
-            float deltaY = position.y;
+            float startX = startTouch.x;
+            float startY = startTouch.y;
+            float currentX = position.x;
+            float currentY = position.y;
             // inputTouch holds (dy, -dx); the next two lines undo that, so knob x follows dx and y
             // follows dy.
-            inputTouch = new Vector3(deltaY - y1Y, x1X - deltaX, 0);
+            inputTouch = new Vector3(currentY - startY, startX - currentX, 0);
 
             // define o intervalo de sensibilidade
             float newCalX = ((-inputTouch.y) / (500 * factorScale));

@@ -27,16 +27,16 @@ public class JoystickTouchController : MonoBehaviour {
 		if(DevicePlatform.IsMobile())
 		{
 			bool noTouch = true;
-			foreach(Touch touches in Input.touches) {
+			foreach(Touch touch in Input.touches) {
 				noTouch = false;
-				if(touches.phase == TouchPhase.Began){
-					joystickController.onStartTouch(touches.position, touches.fingerId);
+				if(touch.phase == TouchPhase.Began){
+					joystickController.onStartTouch(touch.position, touch.fingerId);
 				}
-				else if ( touches.phase == TouchPhase.Moved ){
-					joystickController.onMoveTouch(touches.position, touches.fingerId);
+				else if ( touch.phase == TouchPhase.Moved ){
+					joystickController.onMoveTouch(touch.position, touch.fingerId);
 				}
-				else if ( touches.phase == TouchPhase.Ended || touches.phase == TouchPhase.Canceled ) {
-					joystickController.onReleaseTouch(touches.position, touches.fingerId);
+				else if ( touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled ) {
+					joystickController.onReleaseTouch(touch.position, touch.fingerId);
 				}
 			}
                       

@@ -27,10 +27,10 @@ public class MissilScript : MonoBehaviour {
 	{
 		audio.Play();
 
-		float force = (this.transform.forward.z >= 0) ? 1 : -1;
+		float direction = (this.transform.forward.z >= 0) ? 1 : -1;
 
-		// force * force is always 1, so the x component is 1E+06 whichever way the missile faces.
-		Vector3 forceVector = new Vector3(force * 1E+06f * force, Vector3.right.y * (transform.right * 1E+06f).y, Vector3.right.z * (transform.right * 1E+06f).z);
+		// direction * direction is always 1, so the x component is 1E+06 whichever way the missile faces.
+		Vector3 forceVector = new Vector3(direction * 1E+06f * direction, Vector3.right.y * (transform.right * 1E+06f).y, Vector3.right.z * (transform.right * 1E+06f).z);
 		
 		
 		this.rigidbody.AddRelativeForce(forceVector);

@@ -39,7 +39,7 @@ public class Sequence
 			
 		}while(!cameraPivot.repeateThisPoint && cameraPivot.played && count < 2);
 		
-		// If all 3 pivots were played and none repeat, the index wraps twice and null ends the
+		// If all pivots were played and none repeat, the index wraps twice and null ends the
 		// sequence.
 		if(count ==2)
 		{return null;}
@@ -64,9 +64,9 @@ public class Sequence
 		// The first pivot, or one not in the list, stays put.
 		if(index > 0)
 		{
-			CameraPivot nextCamPivot = listOfCameraPivots[index-1];
+			CameraPivot previousCamPivot = listOfCameraPivots[index-1];
 			listOfCameraPivots[index-1] = cameraPivot;
-			listOfCameraPivots[index] = nextCamPivot;
+			listOfCameraPivots[index] = previousCamPivot;
 		}
 	}
 	

@@ -45,9 +45,9 @@ public class RPMScript : MonoBehaviour
         if (aviao != null)
         {
             // At full RPM this is 360, and dividing by 1.8 gives 200 degrees past the start angle.
-            float moveUp = (360 / maxRPM) * aviao.chopper.PropellerRPM;
+            float rpmAngle = (360 / maxRPM) * aviao.chopper.PropellerRPM;
             newRotation.x = startRotation.x;
-            newRotation.y = startRotation.y + (moveUp / 1.8f);
+            newRotation.y = startRotation.y + (rpmAngle / 1.8f);
             newRotation.z = startRotation.z;
             transform.localEulerAngles = newRotation;
         }
