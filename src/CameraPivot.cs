@@ -253,7 +253,7 @@ public class CameraPivot
 				LinearMove linearMove = cameraToAnimate.GetComponent<LinearMove>();
 				// Only linear_move_look_at moves along the camera's own axes. The other two linear
 				// types use world axes.
-				linearMove.isLocal = animationType == AnimationType.linear_move_look_at ? true : false;
+				linearMove.isLocal = animationType == AnimationType.linear_move_look_at;
 				
 				linearMove.linearSpeed = linearSpeed;
 				linearMove.enabled = true;

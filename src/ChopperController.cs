@@ -250,14 +250,13 @@ public class ChopperController : MonoBehaviour {
 			// Choppers Fleches & House Position
 			float correctSens = transform.localEulerAngles.z;
 			if (Mathf.Abs(correctSens >= 180 ? 360 - correctSens : correctSens) > 2.5f) {
-				float turnSpeed = correctSens >= 0 && correctSens < 180 ? -1 : 1;
+				float turnDirection = correctSens >= 0 && correctSens < 180 ? -1 : 1;
 				correctSens = correctSens >= 0 && correctSens  < 180 
 					? correctSens / 180 
 					: (360 - correctSens) / 180;
 				
 				yawInput = yawInput / 2;
-				float nextInput = 1 * correctSens * turnSpeed * 3;
-				yawInput += nextInput;
+				yawInput += correctSens * turnDirection * 3;
 			}
 			
 			// isLanded is static, so every chopper instance shares it; while set, no rotation is

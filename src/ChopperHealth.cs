@@ -71,7 +71,7 @@ public class ChopperHealth : MonoBehaviour
 			// the smallest mass possible is 10
 			float mass = 100 - relativeMagnitude * 2 + 20;
 			mass = mass < 10 ? 10 : mass;
-			Rigidbody[] allrigid = crashed.GetComponentsInChildren<Rigidbody>() as Rigidbody[];
+			Rigidbody[] allrigid = crashed.GetComponentsInChildren<Rigidbody>();
 			for (int i = 0; i < allrigid.Length; i ++) {
 				allrigid[i].mass = mass;
 			}

@@ -53,7 +53,7 @@ public class HorizonMeter : MonoBehaviour
                     float ctrlX = aviao.transform.localEulerAngles.x;
                     // Pitch folded to -180..180 then scaled to -1..1, so 90 degrees nose-down
                     // shifts by half of maxDeslocY.
-                    ctrlX = (ctrlX > 180) ? ctrlX -= 360 : ctrlX;
+                    ctrlX = (ctrlX > 180) ? ctrlX - 360 : ctrlX;
                     ctrlX /= 180;
 
                     newPosition.z = startPosition.z + maxDeslocY* ctrlX * -1;

@@ -204,7 +204,7 @@ public class InAppManager : MonoBehaviour {
         }
         else
         {
-            Unibiller.CreditBalance(UnibillController.CURRENCY_GAS, (decimal)(1));
+            Unibiller.CreditBalance(UnibillController.CURRENCY_GAS, 1);
         }
 
         GameController.UpdateFuelIndicator();
@@ -220,9 +220,7 @@ public class InAppManager : MonoBehaviour {
 			if(productId == _productId.ToLower()) return true;	
 		}
 		
-		bool ret = PlayerPrefs.GetInt(OWN + GetProductBundleId(productId)) == 1;
-
-		return ret;
+		return PlayerPrefs.GetInt(OWN + GetProductBundleId(productId)) == 1;
     }
 
     public static void SetAllProductAsOwned()

@@ -48,7 +48,7 @@ public class InfosOnCockpit : MonoBehaviour
                 // Both arrow arrays are indexed 0..4, so each must hold at least five objects.
                 for(int i = 0; i < 5; i++)
                 {
-                    rightArrows[i].SetActive((i < verticalSpeed) ? true : false);
+                    rightArrows[i].SetActive(i < verticalSpeed);
                     leftArrows[i].SetActive(false);
                 }
             }
@@ -56,7 +56,7 @@ public class InfosOnCockpit : MonoBehaviour
             {
                 for (int i = 0; i < 5; i++)
                 {
-                    leftArrows[i].SetActive((i < -verticalSpeed) ? true : false);
+                    leftArrows[i].SetActive(i < -verticalSpeed);
                     rightArrows[i].SetActive(false);
                 }
             }

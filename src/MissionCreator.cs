@@ -36,8 +36,7 @@ public class MissionCreator : MonoBehaviour {
 	{
 		gameFinished = false;
 
-		string nomeAviao = PlayerPrefs.GetString(GameController.LAST_SELECTED_AIRCRAFT);
-		nomeHelicoptero = nomeAviao;
+		nomeHelicoptero = PlayerPrefs.GetString(GameController.LAST_SELECTED_AIRCRAFT);
 		int index = PlayerPrefs.GetInt(GameController.MISSION_INDEX);
 		
 		// loadMission returns null when no resource exists for this aircraft and index, and the
@@ -142,7 +141,7 @@ public class MissionCreator : MonoBehaviour {
 		// names createMissions writes.
 		string indexStr = index < 10 ? "0"+index : string.Empty + index;
 		
-		string path = "Mission/"+nomeAviao+"/Mission_"+indexStr+string.Empty;
+		string path = "Mission/"+nomeAviao+"/Mission_"+indexStr;
 		TextAsset txt = Resources.Load(path) as TextAsset;
 		if(txt == null) {
 			return null;
@@ -235,15 +234,15 @@ public class MissionCreator : MonoBehaviour {
 		// under 500 only shows a hint.
 		if(dist < 30)
 		{
-			MissionCompleteLabel mission = FindObjectOfType<MissionCompleteLabel>() as MissionCompleteLabel;
-			mission.setEnable(true);
+			MissionCompleteLabel completeLabel = FindObjectOfType<MissionCompleteLabel>();
+			completeLabel.setEnable(true);
 			// Repeated calls can queue several invokes, but the gameFinished flag lets only the
 			// first one record the completion.
 			Invoke("missionCompleted", 5);
 		}
 		else if(dist < 500)
 		{
-			PlayerInfosHud hud = FindObjectOfType<PlayerInfosHud>() as PlayerInfosHud;
+			PlayerInfosHud hud = FindObjectOfType<PlayerInfosHud>();
 			hud.setText("Land your helicopter closer to the helipad to finish this mission!");
 		}
 	}
@@ -292,7 +291,7 @@ public class MissionCreator : MonoBehaviour {
 			Destroy(holofoteFinalInstanciado);
 		}
 
-		GameController gc = FindObjectOfType<GameController>() as GameController;
+		GameController gc = FindObjectOfType<GameController>();
 		Destroy(gc.nguiHUDInstance);
 		
 		gc.SetGameStatus(GameController.GameStatus.main_menu);

@@ -42,13 +42,13 @@ public class NPCPathFollow : MonoBehaviour {
 		startpointOk = true;
 		float minDist = float.MaxValue;
 		if (startPoint > 0){
-			// Only the child named after startPoint is looked up; if it is absent, findNearest is
+			// Only the child named after startPoint is looked up; if it is absent, referencePoint is
 			// null and the distance call below throws.
-			Transform findNearest = npcPath.transform.FindChild("WayPoint_" + startPoint + "_ref");
+			Transform referencePoint = npcPath.transform.FindChild("WayPoint_" + startPoint + "_ref");
 			// Every waypoint is a candidate; the nearest becomes the start.
 			for (int i = 0; i < npcPath.arrayOfWayPoint.Count; i++){
 				WayPoint wp = ((WayPoint)npcPath.arrayOfWayPoint[i]);
-				float dist = Vector3.Distance(wp.transform.position,findNearest.position);
+				float dist = Vector3.Distance(wp.transform.position,referencePoint.position);
 				
 				if (minDist > dist){
 					startPoint = i;
@@ -173,7 +173,7 @@ public class NPCPathFollow : MonoBehaviour {
 				transform.rotation = Quaternion.Slerp(transform.rotation, rotationTarget, Time.deltaTime * rotationSpeed);
 			}else{
 				// Turns the z axis straight toward the target, as the smooth branch does over time.
-				transform.rotation = Quaternion.FromToRotation(new Vector3(0,0,1),(new Vector3(movetowards.x,movetowards.y,movetowards.z) - transform.position).normalized);
+				transform.rotation = Quaternion.FromToRotation(new Vector3(0,0,1),(movetowards - transform.position).normalized);
 			}
 
 			if (Vector3.Distance(movetowards, transform.position) <= wayPointArrivedDistance){

@@ -49,7 +49,7 @@ public class PelroVex : MonoBehaviour {
 		
 		googleAnalytics.bundleVersion = PublishSettingsController.publishingPlatform.applicationVersion;
 		googleAnalytics.bundleIdentifier = APP_BUNDLE;
-		googleAnalytics.productName = PublishSettingsController.publishingPlatform.applicationName;;
+		googleAnalytics.productName = PublishSettingsController.publishingPlatform.applicationName;
 		
 		googleAnalytics.StartSession();
 		

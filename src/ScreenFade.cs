@@ -98,8 +98,8 @@ public class ScreenFade : MonoBehaviour
 		// Ten extra pixels, centred, keep the edges covered; at 1920 wide the inset x is -965.
 		int x = Screen.width + 10;
 		int y = Screen.height + 10;
-		GUISize.x = -(int)((float)x / 2);
-		GUISize.y = -(int)((float)y / 2);
+		GUISize.x = -(x / 2);
+		GUISize.y = -(y / 2);
 		GUISize.width = x;
 		GUISize.height = y;
 		currentGUITexture.pixelInset = GUISize;

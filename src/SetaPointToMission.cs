@@ -10,7 +10,7 @@ public class SetaPointToMission : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 	
-		creator = FindObjectOfType<MissionCreator>() as MissionCreator;
+		creator = FindObjectOfType<MissionCreator>();
 		
 		// A helper object with no parent that is later attached to the helicopter, so its LookAt
 		// yields a world yaw toward the pad.

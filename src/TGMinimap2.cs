@@ -47,7 +47,7 @@ public class TGMinimap2 : MonoBehaviour
 
             MissionCreator mc = (MissionCreator)GameObject.FindObjectOfType(typeof(MissionCreator));
 
-            Vector2 pointMark = new Vector3 ( mc.GetPadFinalPosition().x/terrainSize.x, 
+            Vector2 pointMark = new Vector2 ( mc.GetPadFinalPosition().x/terrainSize.x, 
                                               mc.GetPadFinalPosition().z/terrainSize.y);
 
             // Pause map positions are the world fraction times 700, centred on the origin.
@@ -80,7 +80,7 @@ public class TGMinimap2 : MonoBehaviour
         minimapPosition.y = minimapPosition.y * 350 ;
 
 
-        Vector2 worldPauseMap = new Vector3(aircraft.transform.position.x / terrainSize.x, aircraft.transform.position.z / terrainSize.y);
+        Vector2 worldPauseMap = new Vector2(aircraft.transform.position.x / terrainSize.x, aircraft.transform.position.z / terrainSize.y);
         worldPauseMap = worldPauseMap * 700;
         heroPause.transform.localPosition = worldPauseMap;
         heroPause.transform.eulerAngles = playerRotation;

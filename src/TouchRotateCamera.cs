@@ -85,8 +85,7 @@ public class TouchRotateCamera : MonoBehaviour {
 		Vector3 previous = currentCamera.transform.localPosition;
 		
 		
-		Vector3 rot = Vector3.up * positionVariation.normalized.y * verticalSpeed * Time.deltaTime;
-		currentCamera.transform.Translate(rot);
+		currentCamera.transform.Translate(Vector3.up * positionVariation.normalized.y * verticalSpeed * Time.deltaTime);
 		
 		
 		Vector3 current = currentCamera.transform.localPosition;

@@ -42,7 +42,7 @@ public class TurnScript : MonoBehaviour
             float aviaoRot = aviao.transform.localEulerAngles.z;
             // Euler angles come in as 0..360, so 350 becomes -10 to keep left and right roll
             // signed.
-            aviaoRot = (aviaoRot > 180) ? aviaoRot -= 360 : aviaoRot;
+            aviaoRot = (aviaoRot > 180) ? aviaoRot - 360 : aviaoRot;
             aviaoRot = (aviaoRot > 45) ? 45 : (aviaoRot < -45) ? -45 : aviaoRot;
 
             newRotation.x = startRotation.x;
