@@ -104,8 +104,8 @@ public class TGHeyZap : MonoBehaviour
 			}
 
 			if (adState.Equals ("audio_starting")) {
-				// This mutes all game audio while the ad plays sound. Only "audio_finished" turns
-				// it back on.
+				// This mutes all game audio while the ad plays sound; "audio_finished", or the game
+				// resuming when the ad ends, turns it back on.
 				AudioListener.pause = true;
 			}
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The engine's rules that the jobs rest on, each seen through a game class that uses it.</summary>
+/// <summary>The engine's rules that the game rests on, each seen through a game class that uses it.</summary>
 public class EngineTests
 {
 	[Fact]
