@@ -29,7 +29,8 @@ public class MissilScript : MonoBehaviour {
 
 		float direction = (this.transform.forward.z >= 0) ? 1 : -1;
 
-		// direction * direction is always 1, so the x component is 1E+06 whichever way the missile faces.
+		// direction * direction is always 1, so the x component is 1E+06 whichever way the missile
+		// faces.
 		Vector3 forceVector = new Vector3(direction * 1E+06f * direction, Vector3.right.y * (transform.right * 1E+06f).y, Vector3.right.z * (transform.right * 1E+06f).z);
 		
 		
